@@ -72,6 +72,12 @@ public class Settings : MonoBehaviour {
 		cT3BtnPosP1 = Sys.LoadVector2("cT3BtnPosP1");
 		cT3BtnPosP2 = Sys.LoadVector2("cT3BtnPosP2");
 		
+		// Ни разу не сохранённые настройки управления берутся по умолчанию.
+		if(!PlayerPrefs.HasKey("cT2BtnSizeP1")) { Globals.defaultCT2BtnPosP1.CopyTo(cT2BtnPosP1, 0); cT2BtnSizeP1 = Globals.defaultCT2BtnSizeP1; }
+		if(!PlayerPrefs.HasKey("cT2BtnSizeP2")) { Globals.defaultCT2BtnPosP2.CopyTo(cT2BtnPosP2, 0); cT2BtnSizeP2 = Globals.defaultCT2BtnSizeP2; }
+		if(!PlayerPrefs.HasKey("cT3BtnPosP1X")) cT3BtnPosP1 = Globals.defaultCT3BtnPosP1;
+		if(!PlayerPrefs.HasKey("cT3BtnPosP2X")) cT3BtnPosP2 = Globals.defaultCT3BtnPosP2;
+		
 		// Цвета сикменов для игроков.
 		colorP1 = Sys.LoadInt("colorP1");
 		colorP2 = Sys.LoadInt("colorP2");

@@ -418,7 +418,7 @@ public class StoryController : MonoBehaviour
 				{
 					if(progress == 33)
 					{
-						CreateBoss(progress);
+						bossBot = CreateBoss(progress);
 						Globals.maxOrthoSize = 20;
 
 						SetPositionX(frame_Rt_Bottom.transform, 242.036f); // #16 Story Controller Level 34 - M14
@@ -589,6 +589,10 @@ public class StoryController : MonoBehaviour
 		stickClone.AddShadow();
 
 		Stickman.botCount++;
+		
+		bossHealthRegen = (HealthRegenerator)((GameObject)GameObject.Instantiate(Globals.data.healthRegenerator, clone.transform.position, Quaternion.identity)).GetComponent(typeof(HealthRegenerator));
+		bossHealthRegen.stickman = stickClone;
+		bossHealthRegen.isActive = true;
 		
 		return stickClone;
 	}

@@ -122,6 +122,13 @@ public class Globals : MonoBehaviour {
     
     controlForce = 262.5f;
     
+    // Control type 2 and 3 button default positions: in the lower part of the screen, where GameUI keeps them
+    float b = 128 * (Screen.height / 1280f);
+    defaultCT2BtnPosP1 = new Vector2[] { new Vector2(0, Screen.height - b), new Vector2(b * 1.5f, Screen.height - b), new Vector2(Screen.width - b, Screen.height - b), new Vector2(Screen.width - b, Screen.height - b * 2.5f) };
+    defaultCT2BtnPosP2 = (Vector2[])defaultCT2BtnPosP1.Clone();
+    defaultCT2BtnSizeP1 = defaultCT2BtnSizeP2 = 1;
+    defaultCT3BtnPosP1 = defaultCT3BtnPosP2 = new Vector2(Screen.width / 2f - b / 2, Screen.height - b * 2);
+    
     // Init Static Classes
     data = (Data)GameObject.Find("GameController").GetComponent(typeof(Data));
     effects = (Effects)GameObject.Find("GameController").GetComponent(typeof(Effects));

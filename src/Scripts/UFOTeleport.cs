@@ -1,0 +1,20 @@
+using UnityEngine;
+
+[System.Serializable]
+public class UFOTeleport : MonoBehaviour {
+	
+	public bool teleportFlag;
+	
+	
+	// Player1 is lifted up to the UFO (its centre to y = 48.5), where gravity is off.
+	public virtual void OnTriggerEnter2D (Collider2D coll) {
+		if(!teleportFlag && coll.transform.root.name.Equals("Player1")) {
+			teleportFlag = true;
+			GravityStoryLevel_1.g = 0;
+			Transform root = coll.transform.root;
+			Vector3 pos = root.position;
+			pos.y += 48.5f - ((Stickman)root.GetComponent(typeof(Stickman))).center.position.y;
+			root.position = pos;
+		}
+	}
+}
