@@ -170,6 +170,7 @@ public static class Scenes
 		data.stickman = stickman; data.stickmanExo = stickmanExo; data.wormhole = wormhole; data.medkit = medkit;
 		data.waterSplash = splash; data.garbageElement = garbage; data.healthRegenerator = regenerator;
 		Fill(gc.AddComponent<Effects>()).explosionAnim = explosionAnim;
+		Fill(gc.AddComponent<Data2>());
 		gc.AddComponent<ControlsUI>();
 		gc.AddComponent<GameMenu>();
 		Add<LoadParameters>("Helper");
@@ -350,6 +351,14 @@ public static class Scenes
 				field.contactLight = Sr("ContactLight", field.gameObject).gameObject;
 				field.contactLight.SetActive(false);
 				field.castFilter = 1 << 8;
+				// The developers' test scripts, on a sprite of their own.
+				var test = Sr("Tests", level, W / 3, -H / 3).gameObject;
+				test.AddComponent<TestBounds>();
+				test.AddComponent<TestVelocity>();
+				test.AddComponent<TestVibration>();
+				test.AddComponent<HingeJoint>();
+				test.AddComponent<TestCollision>();
+				Obj("Joint", test).AddComponent<SetJointPosition>();
 				break;
 			case 10:
 				Story(level, frame, walls);
