@@ -16,6 +16,12 @@ public abstract class Game : IDisposable
 	protected Game()
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", prefs);
+		Launch();
+	}
+
+	// Starts the program (anew) on the same PlayerPrefs file.
+	protected static void Launch()
+	{
 		Engine.Reset();
 		Stickman.collection = new Stickman[0];
 		Waypoint.collection = new Waypoint[0];
