@@ -78,6 +78,7 @@ public class ControlsUI : MonoBehaviour
 				{
 					touchStartPos[1] = mP;
 					touchID[1] = touch.fingerId;
+					touchCurrentPos[1] = mP;
 				}
 				if (touch.fingerId == touchID[1] && (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary))
 				{
