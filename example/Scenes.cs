@@ -382,8 +382,8 @@ public static class Scenes
 		Col(sc.bossCollider2, 0.5f);
 		sc.bossItems = new[] { Sr("BossLight1", level, bossX - 1, bossY + 3).gameObject, Sr("BossLight2", level, bossX + 1, bossY + 3).gameObject };
 		sc.level_3_01Front = Sr("Level_3_01Front", level, 17 * W, 4.2f).gameObject;
-		sc.ufoTeleport = Add<UFOTeleport>("UFOTeleport", level, 23.5f * W, 2);
-		Col(sc.ufoTeleport.gameObject, 1.5f, true);
+		sc.ufoTeleport = Add<UFOTeleport>("UFOTeleport", level, 23.5f * W, 1);
+		Col(sc.ufoTeleport.gameObject, 4, true); // the beam, from the floor of screens 17 to 24 up
 		sc.ambientSound = new AudioSource[5];
 		for (int i = 0; i < 5; i++) sc.ambientSound[i] = Snd(Obj("AmbientSound" + i, level));
 		sc.canvas = Obj("Canvas", null, 0, 0, false);
