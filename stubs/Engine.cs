@@ -22,7 +22,6 @@ namespace UnityEngine {
 		public static bool quit;
 
 		public static void RegisterScene(int index, string name, Action build) { scenes[index] = Tuple.Create(name, build); }
-		internal static int SceneIndex(string name) { return scenes.First(s => s.Value.Item1 == name).Key; }
 
 		public static void LoadLevel(int index) {
 			requestedLevel = -1;
@@ -241,7 +240,6 @@ namespace UnityEngine {
 		public static string loadedLevelName;
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static void LoadLevel(int index) { Engine.requestedLevel = index; }
-		public static void LoadLevel(string name) { Engine.requestedLevel = Engine.SceneIndex(name); }
 		public static void Quit() { Engine.quit = true; }
 		public static void OpenURL(string url) { Console.WriteLine(url); }
 	}

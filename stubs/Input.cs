@@ -2,7 +2,7 @@
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public enum KeyCode { None, Escape, UpArrow, DownArrow, LeftArrow, RightArrow }
+	public enum KeyCode { Escape, UpArrow, DownArrow, LeftArrow, RightArrow }
 	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 	public struct Touch {
@@ -43,7 +43,6 @@ namespace UnityEngine {
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return held.Contains(key) && !prev.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return !held.Contains(key) && prev.Contains(key); }
 		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseHeld && !mouseWas; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && !mouseHeld && mouseWas; }
@@ -73,8 +72,6 @@ namespace UnityEngine {
 
 		public static void DrawTexture(Rect position, Texture image) { DrawTextureWithTexCoords(position, image, new Rect(0, 0, 1, 1)); }
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { DrawTexture(position, image); }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { DrawTexture(position, image); }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) { DrawTexture(position, image); }
 		public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords) {
 			Vector2 a = matrix.MultiplyPoint(new Vector2(position.xMin, position.yMin)), b = matrix.MultiplyPoint(new Vector2(position.xMax, position.yMax));
 			var r = new Rect(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Abs(b.x - a.x), Mathf.Abs(b.y - a.y));

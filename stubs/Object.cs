@@ -49,7 +49,6 @@ namespace UnityEngine {
 		}
 
 		public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		public void SetActive(bool value) { activeSelf = value; if (value) Engine.AwakePending(); }
 
 		public Component AddComponent(Type type) {
@@ -92,10 +91,8 @@ namespace UnityEngine {
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
-		public Component GetComponent(string type) { return go.GetComponent(type); }
 		public Rigidbody2D rigidbody2D { get { return go.rigidbody2D; } }
 		public Collider2D collider2D { get { return go.collider2D; } }
 		public Renderer renderer { get { return go.renderer; } }
@@ -123,7 +120,7 @@ namespace UnityEngine {
 
 	public sealed class ExecuteInEditMode : Attribute { }
 
-	public enum Space { World, Self }
+	public enum Space { Self }
 
 	// Rotation about z only (2D); local position, euler angles and scale make the local-to-world matrix.
 	public sealed class Transform : Component, IEnumerable {
@@ -200,6 +197,5 @@ namespace UnityEngine {
 			position = position + translation;
 		}
 		public void Rotate(Vector3 eulers) { euler = euler + eulers; }
-		public void Rotate(Vector3 eulers, Space relativeTo) { Rotate(eulers); }
 	}
 }

@@ -15,15 +15,13 @@ namespace UnityEngine {
 
 		public void AddForce(Vector2 f) { AddForce(f, ForceMode2D.Force); }
 		public void AddForce(Vector2 f, ForceMode2D mode) { if (mode == ForceMode2D.Force) force += f; else velocity += f / mass; }
-		public void AddForceAtPosition(Vector2 f, Vector2 position) { AddForceAtPosition(f, position, ForceMode2D.Force); }
-		public void AddForceAtPosition(Vector2 f, Vector2 position, ForceMode2D mode) {
-			AddForce(f, mode);
+		public void AddForceAtPosition(Vector2 f, Vector2 position) {
+			AddForce(f);
 			Vector2 r = position - (Vector2)transform.position;
-			AddTorque(r.x * f.y - r.y * f.x, mode);
+			AddTorque(r.x * f.y - r.y * f.x);
 		}
-		public void AddTorque(float t) { AddTorque(t, ForceMode2D.Force); }
 		// The body's inertia is taken as its mass; angularVelocity is in degrees per second.
-		public void AddTorque(float t, ForceMode2D mode) { if (mode == ForceMode2D.Force) torque += t; else angularVelocity += t / mass * Mathf.Rad2Deg; }
+		public void AddTorque(float t) { torque += t; }
 	}
 
 	public class Collider2D : Behaviour {
@@ -56,12 +54,11 @@ namespace UnityEngine {
 		public Collider2D collider;
 		public Vector2 point;
 		public float fraction;
-		public Transform transform { get { return collider ? collider.transform : null; } }
 		public static implicit operator bool(RaycastHit2D hit) { return hit.collider; }
 	}
 
 	// A joint of the 3D engine: kept as data only.
-	public struct JointSpring { public float spring, damper, targetPosition; }
+	public struct JointSpring { public float spring, damper; }
 	public class HingeJoint : Component { public JointSpring spring; public bool useSpring; }
 
 	// Holds its body rigidly at the offset it had from the connected body (turning with it).
@@ -75,11 +72,7 @@ namespace UnityEngine {
 		static HashSet<Tuple<Collider2D, Collider2D>> contacts = new HashSet<Tuple<Collider2D, Collider2D>>(), ignored = new HashSet<Tuple<Collider2D, Collider2D>>();
 		internal static void Clear() { contacts.Clear(); ignored.Clear(); }
 
-		public static void IgnoreCollision(Collider2D a, Collider2D b) { IgnoreCollision(a, b, true); }
-		public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore) {
-			if (ignore) { ignored.Add(Tuple.Create(a, b)); ignored.Add(Tuple.Create(b, a)); }
-			else { ignored.Remove(Tuple.Create(a, b)); ignored.Remove(Tuple.Create(b, a)); }
-		}
+		public static void IgnoreCollision(Collider2D a, Collider2D b) { ignored.Add(Tuple.Create(a, b)); ignored.Add(Tuple.Create(b, a)); }
 
 		static List<T> Live<T>() where T : Component {
 			return Engine.scene.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).Where(c => !c.destroyed && (!(c is Behaviour) || (c as Behaviour).enabled)).ToList();
