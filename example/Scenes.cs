@@ -327,7 +327,7 @@ public static class Scenes
 				fx.AddComponent<LevelUnderwaterEffects>();
 				break;
 			case 8:
-				var ball = Sr("SoccerBall", level).gameObject;
+				var ball = Sr("SoccerBall").gameObject; // not under Level: the stand-in keeps bodies under one root apart
 				Body(ball, 0.5f);
 				Col(ball, 0.25f);
 				var soccer = fx.AddComponent<LevelSoccerEffects>();

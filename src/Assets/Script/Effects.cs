@@ -81,6 +81,7 @@ public class Effects : MonoBehaviour
 	{
 		var expl = new GameObject();
 		expl.name = "PunchExplosion";
+		expl.transform.position = new Vector3(pos.x, pos.y, 0);
 		expl.AddComponent(typeof(CircleCollider2D));
 		((CircleCollider2D) expl.GetComponent(typeof(CircleCollider2D))).radius = radius;
 		((CircleCollider2D) expl.GetComponent(typeof(CircleCollider2D))).isTrigger = true;
