@@ -178,6 +178,24 @@ public class WorldTests : Game
 		Assert.Equal(0, Engine.exceptions);
 	}
 
+	// The UFO on screen 24 lifts Player1 with gravity off, and the story goes on to screen 25 and its bot.
+	[Fact]
+	public void UfoTeleport()
+	{
+		PlayerPrefs.SetInt("StoryLevel", 24);
+		Story(false);
+		var p = Fighter("Player1");
+		Place(p, Sc.ufoTeleport.transform.position.x, Sc.ufoTeleport.transform.position.y);
+		Frames(2);
+		Assert.True(Sc.ufoTeleport.teleportFlag);
+		Assert.Equal(0, GravityStoryLevel_1.g);
+		Assert.Equal(48.5f, p.center.position.y, 1);
+		Assert.Equal(25, Sc.progress);
+		Reach(p);
+		Assert.NotNull(Bot());
+		Assert.Equal(0, Engine.exceptions);
+	}
+
 	// The boss: 32 skipped to the boss screen, the boss made with its health regenerator; pushed through the gateway it ends the story and unlocks SecretLevel555.
 	[Fact]
 	public void StoryBossAndEnding()
