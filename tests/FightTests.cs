@@ -250,7 +250,4 @@ public class FightTests : Game
 		Assert.True(Vector2.Angle(head.velocity, to) < 5);
 		Assert.Equal(0, Engine.exceptions);
 	}
-
-	// As the pause menu's exit: back to the main menu.
-	static void Quit() { Globals.ClearGame(); Application.LoadLevel(0); Object.Destroy(Find("GameController")); Frames(3); }
 }

@@ -57,6 +57,8 @@ public abstract class Game : IDisposable
 		if (bots > 0) menu.StartDuelPvE(); else menu.StartDuelPvP();
 		Frames(3);
 	}
+	// Back to the main menu, as the pause menu's exit does.
+	protected static void Quit() { Globals.ClearGame(); Application.LoadLevel(0); UnityEngine.Object.Destroy(Find("GameController")); Frames(3); }
 	protected static void Story(bool newGame = true)
 	{
 		if (newGame) Menu.StartNewGame(); else Menu.LoadGame();

@@ -18,15 +18,8 @@ public class WorldTests : Game
 	static void Put(GameObject g, Vector3 at) { g.transform.position = at; }
 	// The player steps onto the story's next screen.
 	static void Reach(Stickman p) { Place(p, Sc.progress * Globals.levelWidth + 1, p.center.position.y); Frames(10); }
-	// Back to the main menu as the pause menu's exit does, then a duel of two players on arena n.
-	static void Arena(int n)
-	{
-		Globals.ClearGame();
-		Application.LoadLevel(0);
-		UnityEngine.Object.Destroy(Find("GameController"));
-		Frames(2);
-		Duel(n, 0);
-	}
+	// Back to the main menu, then a duel of two players on arena n.
+	static void Arena(int n) { Quit(); Duel(n, 0); }
 	// A saved story continued at screen 32, walked on to the boss.
 	static Stickman Boss()
 	{
