@@ -7,7 +7,6 @@ public class FightTests : Game
 {
 	static Transform Head(string name) { return Fighter(name).head.transform; }
 	static bool Sound(string clip) { return Engine.SceneObjects().Any(o => o.name == "SndSource" && o.GetComponent<AudioSource>().clip.name.StartsWith(clip)); }
-	static int Count(string name) { return Engine.SceneObjects().Count(o => o.name == name); }
 	static bool Has<T>(string name) where T : Component { return Fighter(name).transform.Cast<Transform>().Where(t => t.GetComponent<Rigidbody2D>()).All(t => t.GetComponent<T>() && !t.GetComponent<GravityDefault>()); }
 
 	// Job 4: the arena takes the menu's parameters and its bounds, makes the fighters at the spawns, gives them its gravity.

@@ -45,6 +45,7 @@ public abstract class Game : IDisposable
 	protected static GameObject Find(string name) { return GameObject.Find(name); }
 	protected static T Get<T>(string name) where T : Component { return (T)GameObject.Find(name).GetComponent(typeof(T)); }
 	protected static Stickman Fighter(string name) { return Stickman.collection.First(s => s.name == name); }
+	protected static int Count(string name) { return Engine.SceneObjects().Count(o => o.name == name); }
 	protected static bool Drawn(string texture) { return Engine.drawn.Any(d => d.texture && d.texture.name == texture); }
 
 	// From the main menu's uGUI buttons: arena n (1-9) against bots, or two players; then the arena's first frames.

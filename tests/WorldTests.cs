@@ -10,7 +10,6 @@ public class WorldTests : Game
 	static StoryController Sc { get { return Globals.storyController; } }
 	static T C<T>(GameObject g) where T : Component { return (T)g.GetComponent(typeof(T)); }
 	static T C<T>(Component c) where T : Component { return (T)c.GetComponent(typeof(T)); }
-	static int Count(string name) { return Engine.SceneObjects().Count(o => o.name == name); }
 	static Stickman Bot() { return Stickman.collection.FirstOrDefault(s => s.type == "Bot"); }
 	static bool Saved(string key, int v) { return File.ReadAllLines(Environment.GetEnvironmentVariable("PLAYERPREFS_PATH")).Contains("i\t" + key + "\t" + v); }
 	static void Until(Func<bool> done, int max = 900) { for (int i = 0; i < max && !done(); i++) Frames(1); }
