@@ -25,7 +25,7 @@ static class Program
 			switch (a[0])
 			{
 				case "frames": Frames(int.Parse(a[1])); break;
-				case "key": Engine.SetKey(Key(a[1]), true); Frames(1); Engine.SetKey(Key(a[1]), false); break;
+				case "key": Engine.SetKey(Key(a[1]), true); Frames(1); Engine.SetKey(Key(a[1]), false); Frames(1); break;
 				case "hold": Engine.SetKey(Key(a[1]), true); Frames(1); break;
 				case "release": Engine.SetKey(Key(a[1]), false); Frames(1); break;
 				case "touch": finger = Point(a); Engine.SetTouch(true, finger); Frames(1); break;

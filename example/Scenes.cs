@@ -56,7 +56,8 @@ public static class Scenes
 	static SpriteRenderer Sr(GameObject g) { var r = g.AddComponent<SpriteRenderer>(); r.sprite = Spr(g.name); return r; }
 	static SpriteRenderer Sr(string name, GameObject parent = null, float x = 0, float y = 0) { return Sr(Obj(name, parent, x, y)); }
 	static CircleCollider2D Col(GameObject g, float r, bool trigger = false) { var c = g.AddComponent<CircleCollider2D>(); c.radius = r; c.isTrigger = trigger; return c; }
-	static AudioSource Snd(GameObject g) { var a = g.AddComponent<AudioSource>(); a.clip = Clip(g.name); return a; }
+	// A looping source plays on awake, as the scene sets it.
+	static AudioSource Snd(GameObject g, bool loop = false) { var a = g.AddComponent<AudioSource>(); a.clip = Clip(g.name); a.playOnAwake = a.loop = loop; return a; }
 	static Rigidbody2D Body(GameObject g, float mass = 1) { var b = g.AddComponent<Rigidbody2D>(); b.mass = mass; return b; }
 	static T Add<T>(string name, GameObject parent = null, float x = 0, float y = 0) where T : Component { return Obj(name, parent, x, y).AddComponent<T>(); }
 
@@ -108,7 +109,7 @@ public static class Scenes
 		explosionAnim.AddComponent<UpdateExplosionAnim>();
 
 		fountain = Obj("Fountain");
-		Snd(fountain);
+		Snd(fountain, true);
 		Col(fountain, 1, true);
 		var f = fountain.AddComponent<Fountain>();
 		f.fountain = Sr("fountain", fountain, 0, 1).transform;
@@ -264,7 +265,7 @@ public static class Scenes
 		fps.AddComponent<GUIText>();
 		fps.AddComponent<Fps>();
 		var ambient = Obj("Ambient");
-		Snd(ambient);
+		Snd(ambient, true);
 		ambient.AddComponent<PauseSound>();
 		var prop = Sr("Prop", level, -W / 4, H / 3).gameObject;
 		Body(prop);
@@ -346,7 +347,7 @@ public static class Scenes
 				break;
 			case 9:
 				var field = Add<EnergyField>("EnergyField", level);
-				Snd(field.gameObject);
+				Snd(field.gameObject, true);
 				field.triggerAudio = Snd(Obj("TriggerAudio", field.gameObject));
 				field.contactLight = Sr("ContactLight", field.gameObject).gameObject;
 				field.contactLight.SetActive(false);

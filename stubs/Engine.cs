@@ -141,7 +141,7 @@ namespace UnityEngine {
 			c.wakeTime = w != null ? Time.time + w.seconds : 0;
 		}
 
-		// Awake for every component of an active scene object that has not had it, unless a scene or copy is being built.
+		// Awake for every component of an active scene object that has not had it (a source that plays on awake starts), unless a scene or copy is being built.
 		internal static void AwakePending() {
 			if (hold > 0) return;
 			foreach (var go in scene.ToArray())
@@ -149,6 +149,8 @@ namespace UnityEngine {
 					foreach (var c in go.components.ToArray()) {
 						var mb = c as MonoBehaviour;
 						if (mb != null && !mb.awoken && !mb.destroyed) { mb.awoken = true; Call(mb, "Awake"); }
+						var a = c as AudioSource;
+						if (a != null && a.playOnAwake && !a.awoken) { a.awoken = true; a.Play(); }
 					}
 		}
 

@@ -68,14 +68,16 @@ namespace UnityEngine {
 		}
 	}
 
-	// Timing only: playing lasts the clip's length over the pitch, in real time.
+	// Timing only: playing lasts the clip's length over the pitch, in real time, or until stopped if it loops.
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
+		public bool playOnAwake, loop;
+		internal bool awoken;
 		float end = -1;
 		public void Play() { end = clip ? Time.realtimeSinceStartup + clip.length / Mathf.Abs(pitch) : -1; }
 		public void Stop() { end = -1; }
-		public bool isPlaying { get { return Time.realtimeSinceStartup < end; } }
+		public bool isPlaying { get { return end >= 0 && (loop || Time.realtimeSinceStartup < end); } }
 	}
 
 	public class AudioListener : Behaviour { public static float volume = 1; }

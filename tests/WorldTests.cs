@@ -66,7 +66,7 @@ public class WorldTests : Game
 		Assert.Equal(0, Engine.exceptions);
 	}
 
-	// Explosions: one by a hydrant breaks it into a fountain and hurts and pushes a fighter; a punch explosion pushes Player1.
+	// Explosions: one by a hydrant breaks it into a fountain, whose sound plays and then fades, and hurts and pushes a fighter; a punch explosion pushes Player1.
 	[Fact]
 	public void Explosions()
 	{
@@ -80,6 +80,10 @@ public class WorldTests : Game
 		Assert.Equal(1, Count("Fountain(Clone)"));
 		Assert.True(p.life < 1);
 		Assert.True(p.head.rigidbody2D.velocity.x < 0);
+		var splash = C<AudioSource>(Find("Fountain(Clone)"));
+		Assert.True(splash.isPlaying && splash.volume == 1);
+		Frames(630);
+		Assert.True(splash.isPlaying && splash.volume < 0.5f);
 		Place(p, 2, 0);
 		p.head.rigidbody2D.velocity = Vector2.zero;
 		Effects.CreatePunchExplosion(new Vector2(2.5f, 0), 1, 1000);
@@ -338,7 +342,7 @@ public class WorldTests : Game
 		Assert.Equal(Globals.colorList[3], C<SpriteRenderer>(p.head).color);
 		Assert.StartsWith("Fps: 6", C<GUIText>(Find("FPS")).text);
 		var ambient = C<AudioSource>(Find("Ambient"));
-		ambient.Play();
+		Assert.True(ambient.isPlaying);
 		Key(KeyCode.Escape);
 		Assert.True(Globals.paused && !ambient.isPlaying && ambient.volume == 0);
 		Key(KeyCode.Escape);
