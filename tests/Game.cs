@@ -58,8 +58,16 @@ public abstract class Game : IDisposable
 		if (bots > 0) menu.StartDuelPvE(); else menu.StartDuelPvP();
 		Frames(3);
 	}
-	// Back to the main menu, as the pause menu's exit does.
-	protected static void Quit() { Globals.ClearGame(); Application.LoadLevel(0); UnityEngine.Object.Destroy(Find("GameController")); Frames(3); }
+	// Back to the main menu through the pause menu: Escape, main menu, yes (its buttons sit lower in a duel against bots).
+	protected static void Quit()
+	{
+		float y = Globals.gameMode == 1 ? -100 : -20;
+		Key(KeyCode.Escape);
+		Tap(360, 1056 + y);
+		Frames(1);
+		Tap(128, 896 + y);
+		Frames(3);
+	}
 	protected static void Story(bool newGame = true)
 	{
 		if (newGame) Menu.StartNewGame(); else Menu.LoadGame();

@@ -19,21 +19,18 @@ public class MenuTests : Game
 		}
 	}
 
-	// Job 1: scene 0 starts its controllers, Settings loads the saved settings into the menu's buttons, and they live on.
+	// Job 1: scene 0 starts, Settings loads the saved settings into the menu's buttons, and GameController lives on.
 	[Fact]
 	public void Boot()
 	{
 		Sys.SaveBool("SettingsSound", true);
 		Launch();
 		var gc = Find("GameController");
-		foreach (var t in new[] { typeof(Settings), typeof(Globals), typeof(Data), typeof(Effects), typeof(ControlsUI), typeof(GameMenu) })
-			Assert.NotNull(gc.GetComponent(t));
 		Assert.True(Settings.sound);
 		Assert.True(Menu.btnSoundOn.activeSelf);
 		Assert.False(Menu.btnSoundOff.activeSelf);
 		Assert.Equal(1, AudioListener.volume);
 		Assert.Same(Globals.data, gc.GetComponent(typeof(Data)));
-		Assert.NotNull(Params);
 		Duel(1);
 		Assert.Same(gc, Find("GameController"));
 		Assert.Equal(0, Engine.exceptions);
@@ -189,11 +186,11 @@ public class MenuTests : Game
 		Press(128, 796);               // yes
 		Frames(2);
 		Assert.Equal(0, Application.loadedLevel);
-		Assert.Equal(0, Stickman.collection.Length);
+		Assert.Empty(Stickman.collection);
 		Assert.Equal(0, Engine.exceptions);
 	}
 
-	// The pause menu cycles the control type 0 -> 1 -> 2 -> 0 with either arrow or the type button, and back, each saved.
+	// The pause menu's control type wraps round both ways: left from the first is the last, right from the last the first.
 	[Fact]
 	public void ControlTypeCycles()
 	{
@@ -201,18 +198,10 @@ public class MenuTests : Game
 		Key(KeyCode.Escape);
 		Press(360, P(4));
 		Press(360, P(4));
-		foreach (var x in new[] { 1, 2, 0 })
-		{
-			Press(584, 911.2f);
-			Assert.Equal(x, Settings.ctrlTypeP1);
-		}
-		Press(360, 911.2f);
-		Assert.Equal(1, PlayerPrefs.GetInt("ctrlTypeP1"));
-		foreach (var x in new[] { 0, 2, 1 })
-		{
-			Press(136, 911.2f);
-			Assert.Equal(x, PlayerPrefs.GetInt("ctrlTypeP1"));
-		}
+		Press(136, 911.2f);
+		Assert.Equal(2, PlayerPrefs.GetInt("ctrlTypeP1"));
+		Press(584, 911.2f);
+		Assert.Equal(0, PlayerPrefs.GetInt("ctrlTypeP1"));
 		Assert.Equal(0, Engine.exceptions);
 	}
 

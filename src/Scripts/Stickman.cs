@@ -39,7 +39,11 @@ public class Stickman : MonoBehaviour {
 	
 	
 	public virtual void DeleteFromCollection () {
-		collection = System.Array.FindAll(collection, man => man != this);
+		UnityScript.Lang.Array rest = new UnityScript.Lang.Array();
+		foreach(Stickman man in collection) {
+			if(man != this) rest.Push(man);
+		}
+		collection = rest.ToBuiltin(typeof(Stickman)) as Stickman[];
 	}
 	
 	
