@@ -235,6 +235,14 @@ public static class Scenes
 		return g;
 	}
 
+	// A gate of the garbage chute: a column of circle colliders from the chute's floor to its roof.
+	static GameObject Gate(string name, GameObject chute, float x)
+	{
+		var g = Sr(name, chute, x, -3).gameObject;
+		for (float y = -9; y <= 9; y += 1.5f) Col(Obj("Bar", g, 0, y), 1);
+		return g;
+	}
+
 	// ---- scenes 1 to 10: what every arena holds, then the arena's own objects ----
 	static void Level(int n)
 	{
@@ -397,9 +405,9 @@ public static class Scenes
 		var ge = Add<GarbageEmitter>("GarbageEmitter", level, bossX + 15.5f, bossY + 3); // the top of the garbage chute
 		Col(ge.gameObject, 6, true);
 		ge.gatewayPoint = Obj("GatewayPoint", ge.gameObject, 4, -3).transform;
-		ge.gateInner0 = Sr("GateInner0", ge.gameObject, -4, -3).gameObject;
-		ge.gateInner1 = Sr("GateInner1", ge.gameObject, -3.5f, -3).gameObject;
-		ge.gateOuter = Sr("GateOuter", ge.gameObject, 4, -3).gameObject;
+		ge.gateInner0 = Gate("GateInner0", ge.gameObject, -4);
+		ge.gateInner1 = Gate("GateInner1", ge.gameObject, -3.5f);
+		ge.gateOuter = Gate("GateOuter", ge.gameObject, 4);
 		ge.castMask = 1 << 8;
 		ge.vacuumWind = Snd(Obj("VacuumWind", ge.gameObject));
 		ge.gateTimer = Snd(Obj("GateTimer", ge.gameObject));

@@ -1,4 +1,4 @@
-// Stand-in of the Unity engine's 2D physics, plain: integration without gravity, rigid hinge joints, circle colliders that touch and bounce, Linecast.
+// Stand-in of the Unity engine's 2D physics, plain: integration without gravity, rigid hinge joints, circle colliders that touch, bounce and hold bodies out of fixed ones, Linecast.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -106,11 +106,13 @@ namespace UnityEngine {
 
 		static void Collide() {
 			var cols = Live<CircleCollider2D>();
+			var bodies = Live<Rigidbody2D>();
+			var attached = cols.Select(c => c.attachedRigidbody).ToList();
 			var now = new HashSet<Tuple<Collider2D, Collider2D>>();
 			for (int i = 0; i < cols.Count; i++)
 				for (int k = i + 1; k < cols.Count; k++) {
 					CircleCollider2D a = cols[i], b = cols[k];
-					Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+					Rigidbody2D ra = attached[i], rb = attached[k];
 					if ((!ra && !rb) || a.transform.root == b.transform.root || ignored.Contains(Tuple.Create((Collider2D)a, (Collider2D)b))) continue;
 					Vector2 pa = a.transform.position, pb = b.transform.position;
 					float r = a.worldRadius + b.worldRadius;
@@ -119,7 +121,11 @@ namespace UnityEngine {
 					now.Add(key);
 					var n = (pb - pa).normalized;
 					bool trigger = a.isTrigger || b.isTrigger;
-					if (!trigger) Bounce(ra, rb, n);
+					if (!trigger) {
+						Bounce(ra, rb, n);
+						if (!ra) Push(rb, n * (r - (pb - pa).magnitude), bodies);
+						if (!rb) Push(ra, -n * (r - (pb - pa).magnitude), bodies);
+					}
 					string phase = contacts.Contains(key) ? "Stay2D" : "Enter2D";
 					var point = pa + (pb - pa) * (a.worldRadius / r);
 					Message(a, b, phase, trigger, point, -n);
@@ -144,6 +150,15 @@ namespace UnityEngine {
 			float ma = a.mass, mb = b.mass;
 			a.velocity += ((ma - mb) * va + 2 * mb * vb) / (ma + mb) * n - va * n;
 			b.velocity += ((mb - ma) * vb + 2 * ma * va) / (ma + mb) * n - vb * n;
+		}
+
+		// A body in a collider that has none of its own is moved back out, and with it the bodies jointed to it.
+		static void Push(Rigidbody2D b, Vector2 d, List<Rigidbody2D> bodies) {
+			foreach (var o in bodies) if (Top(o) == Top(b)) o.position += d;
+		}
+		static Rigidbody2D Top(Rigidbody2D b) {
+			for (var j = b.GetComponent<HingeJoint2D>(); j && j.connectedBody; j = b.GetComponent<HingeJoint2D>()) b = j.connectedBody;
+			return b;
 		}
 
 		static void Message(Collider2D self, Collider2D other, string phase, bool trigger, Vector2 point, Vector2 normal) {

@@ -30,7 +30,7 @@ public class FightTests : Game
 		Assert.Equal(0, Engine.exceptions);
 	}
 
-	// Job 5: arrow keys and touch types 1-3 push Player1 sideways; Player2's mirrored gestures push it the other way.
+	// Job 5: arrow keys and touch types 1-3 push Player1 sideways; Player2's mirrored gestures push it the other way; a held key stops at the wall.
 	[Fact]
 	public void PlayerControl()
 	{
@@ -45,6 +45,9 @@ public class FightTests : Game
 			Assert.True(Moved("Player1", () => Drag(g[0], g[1], g[2], g[3])) > 0.2f, "type " + t);
 			Assert.True(Moved("Player2", () => Drag(720 - g[0], 1280 - g[1], 720 - g[2], 1280 - g[3])) < -0.2f, "P2 type " + t);
 		}
+		Engine.SetKey(KeyCode.RightArrow, true);
+		Frames(600);
+		Assert.True(Head("Player1").position.x < Globals.levelRT);
 		Assert.Equal(0, Engine.exceptions);
 	}
 	// How far the fighter went right, asserting it kept its height.
@@ -64,12 +67,12 @@ public class FightTests : Game
 	{
 		Duel(4, 1, 1);
 		float d = Vector2.Distance(Head("Bot1").position, Head("Player1").position);
-		Frames(150);
+		Frames(100);
 		Assert.True(Vector2.Distance(Head("Bot1").position, Head("Player1").position) < d / 2);
 		float hurt = 1 - Fighter("Player1").life;
 		Quit();
 		Duel(4, 1, 3);
-		Frames(150);
+		Frames(100);
 		Assert.True(hurt > 0 && 1 - Fighter("Player1").life > 2 * hurt);
 		Assert.Equal(0, Engine.exceptions);
 	}

@@ -174,25 +174,26 @@ public class WorldTests : Game
 		Assert.Equal(0, Engine.exceptions);
 	}
 
-	// The UFO on screen 24 lifts Player1 with gravity off, and the story goes on to screen 25 and its bot.
+	// Walked into the UFO's beam on screen 24, Player1 is lifted with gravity off and the level's walls; the story goes on to screen 25, saved, whose wall holds.
 	[Fact]
 	public void UfoTeleport()
 	{
 		PlayerPrefs.SetInt("StoryLevel", 24);
 		Story(false);
 		var p = Fighter("Player1");
-		Place(p, Sc.ufoTeleport.transform.position.x, Sc.ufoTeleport.transform.position.y);
-		Frames(2);
-		Assert.True(Sc.ufoTeleport.teleportFlag);
+		Engine.SetKey(KeyCode.RightArrow, true);
+		Until(() => Sc.ufoTeleport.teleportFlag);
 		Assert.Equal(0, GravityStoryLevel_1.g);
 		Assert.Equal(48.5f, p.center.position.y, 1);
-		Assert.Equal(25, Sc.progress);
-		Reach(p);
-		Assert.NotNull(Bot());
+		Assert.True(Sc.progress == 25 && Saved("StoryLevel", 25));
+		Until(() => Bot());
+		Frames(200);
+		Assert.True(p.head.transform.position.x < Globals.levelRT && Globals.levelDN > 40);
 		Assert.Equal(0, Engine.exceptions);
 	}
 
-	// The boss: 32 skipped to the boss screen, the boss made with its health regenerator; pushed through the gateway it ends the story and unlocks SecretLevel555.
+	// The boss: 32 skipped to the boss screen, the boss made with its health regenerator; the shut inner gates keep the player out;
+	// the boss pushed through the gateway ends the story and unlocks SecretLevel555.
 	[Fact]
 	public void StoryBossAndEnding()
 	{
@@ -212,7 +213,10 @@ public class WorldTests : Game
 		Until(() => C<UpdateCameraStoryEnd>(Camera.main.gameObject));
 		Assert.False(Sc.bossHealthRegen.isActive);
 		ai.paused = true;
+		Engine.SetKey(KeyCode.RightArrow, true);
 		Until(() => GarbageElement.suckIn);
+		Engine.SetKey(KeyCode.RightArrow, false);
+		Assert.InRange(p.head.transform.position.x, 238, Sc.garbageEmitter.gateInner0.transform.position.x);
 		Place(boss, 249, 50);
 		Until(() => Sc.menuScreenGameEnded.activeSelf);
 		Assert.Equal("Dead", boss.state);
