@@ -154,7 +154,8 @@ namespace UnityEngine {
 
 		// A body in a collider that has none of its own is moved back out, and with it the bodies jointed to it.
 		static void Push(Rigidbody2D b, Vector2 d, List<Rigidbody2D> bodies) {
-			foreach (var o in bodies) if (Top(o) == Top(b)) o.position += d;
+			var top = Top(b);
+			foreach (var o in bodies) if (Top(o) == top) o.position += d;
 		}
 		static Rigidbody2D Top(Rigidbody2D b) {
 			for (var j = b.GetComponent<HingeJoint2D>(); j && j.connectedBody; j = b.GetComponent<HingeJoint2D>()) b = j.connectedBody;
