@@ -79,6 +79,8 @@ namespace UnityEngine {
 		}
 
 		internal static void Step(float dt) {
+			// The joints are rigid: a force on a jointed body moves the body that carries it.
+			foreach (var b in Live<Rigidbody2D>()) { var t = Top(b); if (t != b) { t.force += b.force; b.force = Vector2.zero; } }
 			foreach (var b in Live<Rigidbody2D>()) {
 				b.velocity = (b.velocity + b.force / b.mass * dt) * (1 / (1 + b.drag * dt));
 				b.angularVelocity = (b.angularVelocity + b.torque / b.mass * Mathf.Rad2Deg * dt) * (1 / (1 + b.angularDrag * dt));
@@ -152,10 +154,15 @@ namespace UnityEngine {
 			b.velocity += ((mb - ma) * vb + 2 * ma * va) / (ma + mb) * n - vb * n;
 		}
 
-		// A body in a collider that has none of its own is moved back out, and with it the bodies jointed to it.
+		// A body in a collider that has none of its own is moved back out, and with it the bodies jointed to it; each loses its speed into the collider.
 		static void Push(Rigidbody2D b, Vector2 d, List<Rigidbody2D> bodies) {
 			var top = Top(b);
-			foreach (var o in bodies) if (Top(o) == top) o.position += d;
+			var n = d.normalized;
+			foreach (var o in bodies)
+				if (Top(o) == top) {
+					o.position += d;
+					o.velocity -= Mathf.Min(0, Vector2.Dot(o.velocity, n)) * n;
+				}
 		}
 		static Rigidbody2D Top(Rigidbody2D b) {
 			for (var j = b.GetComponent<HingeJoint2D>(); j && j.connectedBody; j = b.GetComponent<HingeJoint2D>()) b = j.connectedBody;

@@ -30,7 +30,7 @@ public class FightTests : Game
 		Assert.Equal(0, Engine.exceptions);
 	}
 
-	// Job 5: arrow keys and touch types 1-3 push Player1 sideways; Player2's mirrored gestures push it the other way; a held key stops at the wall.
+	// Job 5: arrow keys and touch types 1-3 push Player1 sideways; Player2's mirrored gestures push it the other way; a held key stops at the wall, and the fighter leaves it at once.
 	[Fact]
 	public void PlayerControl()
 	{
@@ -48,6 +48,11 @@ public class FightTests : Game
 		Engine.SetKey(KeyCode.RightArrow, true);
 		Frames(600);
 		Assert.True(Head("Player1").position.x < Globals.levelRT);
+		float x = Head("Player1").position.x;
+		Engine.SetKey(KeyCode.RightArrow, false);
+		Engine.SetKey(KeyCode.LeftArrow, true);
+		Frames(10);
+		Assert.True(Head("Player1").position.x < x - 0.5f);
 		Assert.Equal(0, Engine.exceptions);
 	}
 	// How far the fighter went right, asserting it kept its height.
@@ -86,8 +91,10 @@ public class FightTests : Game
 		Frames(2);
 		Engine.SetKey(KeyCode.RightArrow, true);
 		Frames(30);
-		Assert.True(Fighter("Player2").life < 1);
-		Assert.True(Count("BloodParticle") > 0 && Sound("headBell"));
+		Assert.True(Fighter("Player2").life < 1 && Count("BloodParticle") > 0);
+		Head("Player2").position = Head("Player1").position + new Vector3(0.8f, 0, 0);
+		Frames(10);
+		Assert.True(Sound("headBell"));
 		Assert.Equal(0, Engine.exceptions);
 	}
 

@@ -193,7 +193,7 @@ public class WorldTests : Game
 	}
 
 	// The boss: 32 skipped to the boss screen, the boss made with its health regenerator; the shut inner gates keep the player out;
-	// the boss pushed through the gateway ends the story and unlocks SecretLevel555.
+	// the boss shut in the chute is sucked out through the gateway, which ends the story and unlocks SecretLevel555.
 	[Fact]
 	public void StoryBossAndEnding()
 	{
@@ -211,13 +211,12 @@ public class WorldTests : Game
 		Assert.False(Sc.garbageEmitter.gateInner0.activeSelf);
 		Place(boss, 246, 50);
 		Until(() => C<UpdateCameraStoryEnd>(Camera.main.gameObject));
-		Assert.False(Sc.bossHealthRegen.isActive);
-		ai.paused = true;
+		Assert.False(Sc.bossHealthRegen.isActive || ai.paused);
 		Engine.SetKey(KeyCode.RightArrow, true);
 		Until(() => GarbageElement.suckIn);
 		Engine.SetKey(KeyCode.RightArrow, false);
 		Assert.InRange(p.head.transform.position.x, 238, Sc.garbageEmitter.gateInner0.transform.position.x);
-		Place(boss, 249, 50);
+		Assert.InRange(boss.head.rigidbody2D.velocity.magnitude, 0, 1); // its AI drives it into the gate, which holds it
 		Until(() => Sc.menuScreenGameEnded.activeSelf);
 		Assert.Equal("Dead", boss.state);
 		Assert.Null(C<PlayerControl>(p));
