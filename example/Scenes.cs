@@ -56,8 +56,8 @@ public static class Scenes
 	static SpriteRenderer Sr(GameObject g) { var r = g.AddComponent<SpriteRenderer>(); r.sprite = Spr(g.name); return r; }
 	static SpriteRenderer Sr(string name, GameObject parent = null, float x = 0, float y = 0) { return Sr(Obj(name, parent, x, y)); }
 	static CircleCollider2D Col(GameObject g, float r, bool trigger = false) { var c = g.AddComponent<CircleCollider2D>(); c.radius = r; c.isTrigger = trigger; return c; }
-	// A looping source plays on awake, as the scene sets it.
-	static AudioSource Snd(GameObject g, bool loop = false) { var a = g.AddComponent<AudioSource>(); a.clip = Clip(g.name); a.playOnAwake = a.loop = loop; return a; }
+	// Looping and playing on awake as the scene sets them.
+	static AudioSource Snd(GameObject g, bool loop = false, bool awake = false) { var a = g.AddComponent<AudioSource>(); a.clip = Clip(g.name); a.loop = loop; a.playOnAwake = awake; return a; }
 	static Rigidbody2D Body(GameObject g, float mass = 1) { var b = g.AddComponent<Rigidbody2D>(); b.mass = mass; return b; }
 	static T Add<T>(string name, GameObject parent = null, float x = 0, float y = 0) where T : Component { return Obj(name, parent, x, y).AddComponent<T>(); }
 
@@ -101,7 +101,7 @@ public static class Scenes
 		regenerator = Obj("HealthRegenerator");
 		Col(regenerator, 0.8f);
 		Sr(regenerator);
-		Snd(regenerator);
+		Snd(regenerator, true);
 		regenerator.AddComponent<HealthRegenerator>().regenPoint = Obj("RegenPoint", regenerator, 0, 2).transform;
 
 		explosionAnim = Obj("ExplosionAnim");
@@ -109,7 +109,7 @@ public static class Scenes
 		explosionAnim.AddComponent<UpdateExplosionAnim>();
 
 		fountain = Obj("Fountain");
-		Snd(fountain, true);
+		Snd(fountain, true, true);
 		Col(fountain, 1, true);
 		var f = fountain.AddComponent<Fountain>();
 		f.fountain = Sr("fountain", fountain, 0, 1).transform;
@@ -273,7 +273,7 @@ public static class Scenes
 		fps.AddComponent<GUIText>();
 		fps.AddComponent<Fps>();
 		var ambient = Obj("Ambient");
-		Snd(ambient, true);
+		Snd(ambient, true, true);
 		ambient.AddComponent<PauseSound>();
 		var prop = Sr("Prop", level, -W / 4, H / 3).gameObject;
 		Body(prop);
@@ -303,7 +303,7 @@ public static class Scenes
 				puddle.AddComponent<UpdatePuddle>().splash = splash;
 				for (int i = 0; i < 2; i++)
 				{
-					var barrel = Sr("BarrelExplosive", level, -W / 3 + i * 0.7f, -H / 2 + 0.4f).gameObject;
+					var barrel = Sr("BarrelExplosive", null, -W / 3 + i * 0.7f, -H / 2 + 0.4f).gameObject; // not under Level, as the ball
 					Body(barrel, 5);
 					Col(barrel, 0.35f);
 					barrel.AddComponent<BarrelExplosive>();
@@ -355,8 +355,8 @@ public static class Scenes
 				break;
 			case 9:
 				var field = Add<EnergyField>("EnergyField", level);
-				Snd(field.gameObject, true);
-				field.triggerAudio = Snd(Obj("TriggerAudio", field.gameObject));
+				Snd(field.gameObject, true, true);
+				field.triggerAudio = Snd(Obj("TriggerAudio", field.gameObject), true);
 				field.contactLight = Sr("ContactLight", field.gameObject).gameObject;
 				field.contactLight.SetActive(false);
 				field.castFilter = 1 << 8;
@@ -394,7 +394,7 @@ public static class Scenes
 		sc.ufoTeleport = Add<UFOTeleport>("UFOTeleport", level, 23.5f * W, 1);
 		Col(sc.ufoTeleport.gameObject, 4, true); // the beam, from the floor of screens 17 to 24 up
 		sc.ambientSound = new AudioSource[5];
-		for (int i = 0; i < 5; i++) sc.ambientSound[i] = Snd(Obj("AmbientSound" + i, level));
+		for (int i = 0; i < 5; i++) sc.ambientSound[i] = Snd(Obj("AmbientSound" + i, level), true);
 		sc.canvas = Obj("Canvas", null, 0, 0, false);
 		sc.eventSystem = Obj("EventSystem", null, 0, 0, false);
 		sc.menuScreenGameOver = Obj("GameOverMenu", sc.canvas, active: false);
@@ -409,8 +409,8 @@ public static class Scenes
 		ge.gateInner1 = Gate("GateInner1", ge.gameObject, -3.5f);
 		ge.gateOuter = Gate("GateOuter", ge.gameObject, 4);
 		ge.castMask = 1 << 8;
-		ge.vacuumWind = Snd(Obj("VacuumWind", ge.gameObject));
-		ge.gateTimer = Snd(Obj("GateTimer", ge.gameObject));
+		ge.vacuumWind = Snd(Obj("VacuumWind", ge.gameObject), true);
+		ge.gateTimer = Snd(Obj("GateTimer", ge.gameObject), true);
 		ge.windPlane = Sr("WindPlane", ge.gameObject);
 		sc.garbageEmitter = ge;
 

@@ -93,7 +93,8 @@ public class WorldTests : Game
 		Assert.Equal(0, Engine.exceptions);
 	}
 
-	// Explosion rules: damage falls with distance and stops at the radius; only a force above 5000 sets off a barrel, whose blast sets off the next.
+	// Explosion rules: damage falls with distance and stops at the radius; only a force above 5000 sets off a barrel (a lesser one pushes it,
+	// and the floor holds it), whose blast sets off the next.
 	[Fact]
 	public void ExplosionDamageAndBarrelChain()
 	{
@@ -109,12 +110,13 @@ public class WorldTests : Game
 		float life = p1.life;
 		var barrel = Find("BarrelExplosive");
 		var at = barrel.transform.position;
-		Effects.CreateExplosion(at - new Vector3(0.3f, 0), 0.3f, 5000, 0);
+		Effects.CreateExplosion(at + new Vector3(0, 0.3f), 0.3f, 5000, 0);
 		Frames(30);
 		Assert.Equal(2, Count("BarrelExplosive"));
+		Assert.InRange(barrel.transform.position.y, Globals.levelDN, Globals.levelUP); // pushed into the floor, which holds it
 		Put(barrel, at);
 		barrel.rigidbody2D.velocity = Vector2.zero;
-		Effects.CreateExplosion(at - new Vector3(0.3f, 0), 0.3f, 5001, 0);
+		Effects.CreateExplosion(at + new Vector3(0, 0.3f), 0.3f, 5001, 0);
 		Frames(30);
 		Assert.Equal(0, Count("BarrelExplosive"));
 		Assert.Equal(life, p1.life);
@@ -260,8 +262,10 @@ public class WorldTests : Game
 		Assert.True(ge.gateInner0.activeSelf && ge.gateOuter.activeSelf && !GarbageElement.suckIn);
 		Until(() => Time.time > 6.2f);
 		Assert.True(!ge.gateOuter.activeSelf && GarbageElement.suckIn && ge.vacuumWind.isPlaying);
+		Until(() => Time.time > 9.2f);
+		Assert.True(ge.vacuumWind.isPlaying && Sc.ambientSound[0].isPlaying); // the loops go on until stopped
 		Until(() => Time.time > 9.7f);
-		Assert.True(ge.gateOuter.activeSelf && !ge.gateInner0.activeSelf && !GarbageElement.suckIn && ge.gateTimer.isPlaying);
+		Assert.True(ge.gateOuter.activeSelf && !ge.gateInner0.activeSelf && !GarbageElement.suckIn && ge.gateTimer.isPlaying && !ge.vacuumWind.isPlaying);
 		int before = Count("GarbageElement(Clone)");
 		Until(() => Time.time > 10.2f);
 		Assert.InRange(Count("GarbageElement(Clone)") - before, 45, 50);
