@@ -79,9 +79,10 @@ namespace UnityEngine {
 		}
 
 		internal static void Step(float dt) {
+			var bodies = Live<Rigidbody2D>();
 			// The joints are rigid: a force on a jointed body moves the body that carries it.
-			foreach (var b in Live<Rigidbody2D>()) { var t = Top(b); if (t != b) { t.force += b.force; b.force = Vector2.zero; } }
-			foreach (var b in Live<Rigidbody2D>()) {
+			foreach (var b in bodies) { var t = Top(b); if (t != b) { t.force += b.force; b.force = Vector2.zero; } }
+			foreach (var b in bodies) {
 				b.velocity = (b.velocity + b.force / b.mass * dt) * (1 / (1 + b.drag * dt));
 				b.angularVelocity = (b.angularVelocity + b.torque / b.mass * Mathf.Rad2Deg * dt) * (1 / (1 + b.angularDrag * dt));
 				b.force = Vector2.zero;
