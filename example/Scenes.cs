@@ -235,11 +235,11 @@ public static class Scenes
 		return g;
 	}
 
-	// A gate of the garbage chute: a column of circle colliders from the chute's floor to its roof.
-	static GameObject Gate(string name, GameObject chute, float x)
+	// A gate of the garbage chute: a column of circle colliders on x = bars from the chute's floor to its roof.
+	static GameObject Gate(string name, GameObject chute, float x, float bars)
 	{
 		var g = Sr(name, chute, x, -3).gameObject;
-		for (float y = -9; y <= 9; y += 1.5f) Col(Obj("Bar", g, 0, y), 1);
+		for (float y = -9; y <= 9; y += 1.5f) Col(Obj("Bar", g, bars - x, y), 1);
 		return g;
 	}
 
@@ -405,9 +405,10 @@ public static class Scenes
 		var ge = Add<GarbageEmitter>("GarbageEmitter", level, bossX + 15.5f, bossY + 3); // the top of the garbage chute
 		Col(ge.gameObject, 6, true);
 		ge.gatewayPoint = Obj("GatewayPoint", ge.gameObject, 4, -3).transform;
-		ge.gateInner0 = Gate("GateInner0", ge.gameObject, -4);
-		ge.gateInner1 = Gate("GateInner1", ge.gameObject, -3.5f);
-		ge.gateOuter = Gate("GateOuter", ge.gameObject, 4);
+		// the inner gates' bars stand on x 242.26, the line StoryController.CheckPositions counts a fighter shut in by
+		ge.gateInner0 = Gate("GateInner0", ge.gameObject, -4, -4.24f);
+		ge.gateInner1 = Gate("GateInner1", ge.gameObject, -3.5f, -4.24f);
+		ge.gateOuter = Gate("GateOuter", ge.gameObject, 4, 4);
 		ge.castMask = 1 << 8;
 		ge.vacuumWind = Snd(Obj("VacuumWind", ge.gameObject), true);
 		ge.gateTimer = Snd(Obj("GateTimer", ge.gameObject), true);

@@ -195,7 +195,7 @@ public class WorldTests : Game
 	}
 
 	// The boss: 32 skipped to the boss screen, the boss made with its health regenerator; the shut inner gates keep the player out;
-	// the boss shut in the chute is sucked out through the gateway, which ends the story and unlocks SecretLevel555.
+	// the boss that the shutting gates catch is pushed into the chute, kept there and sucked out through the gateway, which ends the story and unlocks SecretLevel555.
 	[Fact]
 	public void StoryBossAndEnding()
 	{
@@ -211,14 +211,16 @@ public class WorldTests : Game
 		ai.paused = true;
 		Until(() => Time.time > 4);
 		Assert.False(Sc.garbageEmitter.gateInner0.activeSelf);
-		Place(boss, 246, 50);
-		Until(() => C<UpdateCameraStoryEnd>(Camera.main.gameObject));
+		Place(boss, 242.4f, 52.5f); // in the inner gates' column, right of the line the story counts by, clear of their line check
+		Frames(1);
+		Assert.True(Sc.garbageEmitter.gateInner0.activeSelf && C<UpdateCameraStoryEnd>(Camera.main.gameObject));
 		Assert.False(Sc.bossHealthRegen.isActive || ai.paused);
 		Engine.SetKey(KeyCode.RightArrow, true);
 		Until(() => GarbageElement.suckIn);
 		Engine.SetKey(KeyCode.RightArrow, false);
 		Assert.InRange(p.head.transform.position.x, 238, Sc.garbageEmitter.gateInner0.transform.position.x);
 		Assert.InRange(boss.head.rigidbody2D.velocity.magnitude, 0, 1); // its AI drives it into the gate, which holds it
+		Assert.True(boss.head.transform.position.x > 241.26f);
 		Until(() => Sc.menuScreenGameEnded.activeSelf);
 		Assert.Equal("Dead", boss.state);
 		Assert.Null(C<PlayerControl>(p));
