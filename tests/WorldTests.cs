@@ -296,9 +296,10 @@ public class WorldTests : Game
 		Assert.NotEqual(g, GravityCube.gVector);
 		Arena(3);
 		p = Fighter("Player1");
+		var leg = p.root.Find("LLeg").position - p.head.transform.position;
 		Place(p, Find("TeleportLf").transform.position.x, 0);
-		Frames(2);
-		Assert.True(p.center.position.x > 0);
+		Until(() => p.head.transform.position.x > 0, 5);
+		Assert.True(p.center.position.x > 0 && Vector3.Distance(leg, p.root.Find("LLeg").position - p.head.transform.position) < 0.1f);
 		Arena(4);
 		p = Fighter("Player1");
 		var at = Find("FireHydrant").transform.position;

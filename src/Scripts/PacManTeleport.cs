@@ -46,11 +46,11 @@ public class PacManTeleport : MonoBehaviour {
 		foreach(Transform child in player) {
 			
 			if(child.rigidbody2D) {
-				child.rigidbody2D.position = pos + (parentPos - (Vector2)child.position);
+				child.rigidbody2D.position = pos + ((Vector2)child.position - parentPos);
 				continue;
 			}
 			
-			child.transform.position = pos + (parentPos - (Vector2)child.position);
+			child.transform.position = pos + ((Vector2)child.position - parentPos);
 		}
 	}
 }

@@ -18,7 +18,7 @@ public class SetupLevel : MonoBehaviour {
 		loadParam = (LoadParameters)GameObject.Find("Helper").GetComponent(typeof(LoadParameters));
 		
 		// Если на сцене не указано имя уровня, то нужно выдать ошибку.
-		if(levelName == null) Debug.LogError("'Level Name' field is Null");
+		if(string.IsNullOrEmpty(levelName)) Debug.LogError("'Level Name' field is Null");
 		else {
 		
 			// При наличии имени, загрузить самой сцене кол-во ботов, уровень, и.т.д.

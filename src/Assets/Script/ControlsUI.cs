@@ -67,7 +67,7 @@ public class ControlsUI : MonoBehaviour
 				{
 					touchCurrentPos[0] = mP;
 				}
-				if (touch.fingerId == touchID[0] && touch.phase == TouchPhase.Ended)
+				if (touch.fingerId == touchID[0] && (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled))
 				{
 					touchID[0] = -2;
 				}
@@ -84,7 +84,7 @@ public class ControlsUI : MonoBehaviour
 				{
 					touchCurrentPos[1] = mP;
 				}
-				if (touch.fingerId == touchID[1] && touch.phase == TouchPhase.Ended)
+				if (touch.fingerId == touchID[1] && (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled))
 				{
 					touchID[1] = -2;
 				}

@@ -94,6 +94,7 @@ public class Effects : MonoBehaviour
 	{
 		var sndPlayer = new GameObject();
 		sndPlayer.name = "SndSource";
+		sndPlayer.transform.position = new Vector3(pos.x, pos.y, 0);
 		sndPlayer.AddComponent(typeof(AudioSource));
 		sndPlayer.AddComponent(typeof(UpdateSndSource));
 		AudioSource source = (AudioSource) sndPlayer.GetComponent(typeof(AudioSource));

@@ -111,7 +111,7 @@ if (me.type.Equals("Boss")) {
 									Effects.PlaySound(effects.underwaterBubblesSnd[UnityEngine.Random.Range(0, 3)], new Vector2(coll.contacts[0].point.x, coll.contacts[0].point.y), 0, UnityEngine.Random.Range(0.8f, 1.2f), 0.4f);
 								}
 							}
-							if (!(colPunch <= 0.1f) && !(colPunch > 0.25f) && !scriptFlag) {
+							if (!(colPunch <= 0.15f) && !(colPunch > 0.25f) && !scriptFlag) {
 								Effects.PlaySound(effects.weakKick[1], new Vector2(coll.contacts[0].point.x, coll.contacts[0].point.y), 0, UnityEngine.Random.Range(0.8f, 1.2f), 1.0f);
 								((Stickman) coll.transform.root.GetComponent(typeof(Stickman))).life = ((Stickman) coll.transform.root.GetComponent(typeof(Stickman))).life - 0.04f * power;
 								if (Globals.levelNum == 7) {

@@ -185,12 +185,12 @@ public class GameUI : MonoBehaviour {
 				if( rect.Contains( touchPosition ) )
 				{ 
 					result = true;
-					currentBtnName[0] = string.Empty;
+					currentBtnName[t.fingerId] = string.Empty;
 					Effects.PlaySound( Globals.effects.buttonMenuSnd[1], Vector2.zero, 0, Random.Range( 0.9f, 1.1f), 1);
 				}
 				else
 				{
-					currentBtnName[0] = string.Empty;
+					currentBtnName[t.fingerId] = string.Empty;
 					Effects.PlaySound( Globals.effects.buttonMenuSnd[1], Vector2.zero, 0, Random.Range( 0.9f, 1.1f), 1);
 				}
 
@@ -708,7 +708,7 @@ public class GameUI : MonoBehaviour {
 		
 		Texture vText = Globals.data.texSizeText;
 		float textMod = 1;
-		GUI.DrawTexture( new Rect(rect.x , rect.y - rect.height* textMod, rect.height * textMod * (vText.width/vText.height), rect.height * textMod ), vText, ScaleMode.ScaleToFit );
+		GUI.DrawTexture( new Rect(rect.x , rect.y - rect.height* textMod, rect.height * textMod * ((float)vText.width/vText.height), rect.height * textMod ), vText, ScaleMode.ScaleToFit );
 		
 		GUI.color = savedColor;
 

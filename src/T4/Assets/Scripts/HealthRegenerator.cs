@@ -123,7 +123,7 @@ public class HealthRegenerator : MonoBehaviour {
 						var size = Mathf.Lerp(2.75f, 0, Time.time - processTimer - 2);
 						transform.localScale = new Vector3(size, size, 1);
 
-						col.radius =  Mathf.Lerp(0, 0.8f, Time.time - processTimer - 2);
+						col.radius =  Mathf.Lerp(0.8f, 0, Time.time - processTimer - 2);
 
 						this.audio.volume = Mathf.Lerp(1, 0, (Time.time - processTimer - 2)*4);
 					}

@@ -50,7 +50,7 @@ public class LevelSoccerEffects : MonoBehaviour {
 				Effects.PlaySound(effects.soccerWhistleSnd, Vector2.zero, 0, Random.Range(0.9f, 1.1f), 1);
 
 				soccerWinTimer = Time.time + 2;
-				Destroy(soccerBall);
+				Destroy(soccerBall.gameObject);
 			}
 		}
 

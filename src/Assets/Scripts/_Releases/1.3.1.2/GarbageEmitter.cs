@@ -71,7 +71,7 @@ public class GarbageEmitter : MonoBehaviour {
     if (Time.time>emitTimer+9) {
       vacuumWind.volume = Mathf.Lerp(0.7f, 0.0f, (Time.time-(emitTimer+9))*4) * Globals.loudSound * 0.7f * volumeScale;
       vacuumWind.pitch = Mathf.Lerp(1.0f, 0.6f, (Time.time-(emitTimer+9))*4);
-      windPlane.material.SetFloat("_Transparent", Mathf.Lerp(0.3f,0.0f, (Time.time-(emitTimer+6))*2));
+      windPlane.material.SetFloat("_Transparent", Mathf.Lerp(0.3f,0.0f, (Time.time-(emitTimer+9))*2));
       windOffset += Mathf.Lerp(5.0f, 0.0f, (Time.time-(emitTimer+9))*2) * Time.deltaTime;
       windOffset = Mathf.Repeat(windOffset, 1.0f);
       windPlane.material.SetFloat("_Offset", windOffset);
