@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class Fps : MonoBehaviour
@@ -28,7 +27,7 @@ public class Fps : MonoBehaviour
 	{
 		frames++;
 		float realtimeSinceStartup = Time.realtimeSinceStartup;
-		if (!(realtimeSinceStartup <= lastInterval + updateInterval))
+		if (realtimeSinceStartup > lastInterval + updateInterval)
 		{
 			fps = (float)(frames / (realtimeSinceStartup - lastInterval));
 			frames = 0;
@@ -38,7 +37,7 @@ public class Fps : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		GetComponent<GUIText>().text = RuntimeServices.op_Addition("Fps: ", fps.ToString("f2"));
+		GetComponent<GUIText>().text = "Fps: " + fps.ToString("f2");
 	}
 
 	public virtual void Main()

@@ -17,12 +17,12 @@
         public virtual void  OnCollisionEnter2D(Collision2D coll)
         {
             Collider2D collider = coll.collider;
-            if ((coll.collider.gameObject.name.Equals("Hammer")))
+            if (coll.collider.gameObject.name.Equals("Hammer"))
             {
                 collider = coll.collider.transform.parent.collider2D;
             }
             
-            if ((collider.rigidbody2D && !(Mathf.Abs(Vector2.Distance(Vector2.zero, collider.rigidbody2D.velocity)) <= 5f)))
+            if (collider.rigidbody2D && Mathf.Abs(Vector2.Distance(Vector2.zero, collider.rigidbody2D.velocity)) > 5f)
             {
                 Break();
             }

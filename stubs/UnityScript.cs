@@ -1,5 +1,4 @@
-// Stand-in of UnityScript's Array and Boo's RuntimeServices: the few members the scripts call, as small working replacements.
-using System.Collections;
+// Stand-in of UnityScript's Array: the few members the scripts call, as a small working replacement.
 using System.Collections.Generic;
 
 namespace UnityScript.Lang {
@@ -11,16 +10,5 @@ namespace UnityScript.Lang {
 			for (int i = 0; i < items.Count; i++) a.SetValue(items[i], i);
 			return a;
 		}
-	}
-}
-
-namespace Boo.Lang.Runtime {
-	public static class RuntimeServices {
-		// Is the item in the array (or any enumerable)?
-		public static bool op_Member(object lhs, object rhs) {
-			foreach (var o in (IEnumerable)rhs) if (Equals(o, lhs)) return true;
-			return false;
-		}
-		public static string op_Addition(string lhs, string rhs) { return lhs + rhs; }
 	}
 }

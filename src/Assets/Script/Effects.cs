@@ -275,13 +275,13 @@ public class Effects : MonoBehaviour
 			var localPos = painPoint.transform.localPosition;
 			localPos.x = 0;
 			painPoint.transform.localPosition = localPos;
-			if (!(painPoint.transform.localPosition.y <= 0.18f))
+			if (painPoint.transform.localPosition.y > 0.18f)
 			{
 				localPos = painPoint.transform.localPosition;
 				localPos.y = 0.18f;
 				painPoint.transform.localPosition = localPos;
 			}
-			if (!(painPoint.transform.localPosition.y >= -0.18f))
+			if (painPoint.transform.localPosition.y < -0.18f)
 			{
 				localPos = painPoint.transform.localPosition;
 				localPos.y = -0.18f;
@@ -301,7 +301,6 @@ public class Effects : MonoBehaviour
 		}
 		layer.sortingOrder = orderInLayer;
 		painPoint.AddComponent(typeof(UpdatePainPoint));
-		UpdatePainPoint painScr = (UpdatePainPoint) painPoint.GetComponent(typeof(UpdatePainPoint));
 	}
 
 	public virtual void Main()

@@ -22,7 +22,7 @@ public class Fish : MonoBehaviour
 	{
 		effects = (Effects)GameObject.Find("GameController").GetComponent(typeof(Effects));
 		sign = Sys.RandomSign();
-		float x = (Mathf.Abs(Globals.levelRT) + 0.5f) * -(float)sign;
+		float x = (Mathf.Abs(Globals.levelRT) + 0.5f) * -sign;
 		Vector3 position = transform.position;
 		position.x = x;
 		transform.position = position;
@@ -43,7 +43,7 @@ public class Fish : MonoBehaviour
 				break;
 		}
 		transform.localScale = new Vector3(scale, scale, 1f);
-		speed = UnityEngine.Random.Range(0.4f, 0.7f) * (float)sign;
+		speed = UnityEngine.Random.Range(0.4f, 0.7f) * sign;
 		if (sign < 0)
 		{
 			float flippedX = transform.localScale.x * -1;
@@ -58,7 +58,7 @@ public class Fish : MonoBehaviour
 	public virtual void Update()
 	{
 		float bob = Mathf.Sin(Time.time * speed * 5f) / 600f;
-		float z = Mathf.Sin((Time.time + 0.3f * (float)(int)sign) * speed * 5f) * 2f * (float)(int)sign;
+		float z = Mathf.Sin((Time.time + 0.3f * sign) * speed * 5f) * 2f * sign;
 		transform.Translate(new Vector3(speed * Time.deltaTime, bob, 0f));
 		Vector3 localEulerAngles = transform.localEulerAngles;
 		localEulerAngles.z = z;
@@ -67,7 +67,7 @@ public class Fish : MonoBehaviour
 		{
 			for (int i = 0; i < UnityEngine.Random.Range(1, 3); i++)
 			{
-				Effects.CreateWaterBubble(effects.waterBubbleSpr, (Vector2)(transform.position + (Vector3)new Vector2(0.5f * (float)(int)sign, 0f)), UnityEngine.Random.Range(0.05f, 0.1f));
+				Effects.CreateWaterBubble(effects.waterBubbleSpr, (Vector2)(transform.position + (Vector3)new Vector2(0.5f * sign, 0f)), UnityEngine.Random.Range(0.05f, 0.1f));
 			}
 			bubbleTimer = Time.time + UnityEngine.Random.Range(1.5f, 4f);
 		}

@@ -62,7 +62,7 @@ public class Fountain : MonoBehaviour
 	{
 		if (!completeFlag)
 		{
-			if (!(fountain.localScale.y < startScale.y / 1.5f))
+			if (fountain.localScale.y >= startScale.y / 1.5f)
 			{
 				float rtAlpha = Mathf.Lerp(splashesRtSprite.color.a, startAlpha, 20f * Time.fixedDeltaTime);
 				Color rtColor = splashesRtSprite.color;
@@ -95,12 +95,12 @@ public class Fountain : MonoBehaviour
 	public virtual void Update()
 	{
 		float rotation = 100f * Time.deltaTime;
-		splashesRt.Rotate(new Vector3(0f, 0f, 0f - rotation));
+		splashesRt.Rotate(new Vector3(0f, 0f, -rotation));
 		splashesLf.Rotate(new Vector3(0f, 0f, rotation));
-		splashesRt_2.Rotate(new Vector3(0f, 0f, 0f - rotation));
+		splashesRt_2.Rotate(new Vector3(0f, 0f, -rotation));
 		splashesLf_2.Rotate(new Vector3(0f, 0f, rotation));
 		groundSplashes.Rotate(new Vector3(0f, 0f, rotation));
-		if (!(Time.time <= startTime + lifeTime))
+		if (Time.time > startTime + lifeTime)
 		{
 			completeFlag = true;
 			float fadeSpeed = 2f;
@@ -133,7 +133,7 @@ public class Fountain : MonoBehaviour
 			Color fountainColor = fountainSprite.color;
 			fountainColor.a = fountainAlpha;
 			fountainSprite.color = fountainColor;
-			if (!(Time.time <= startTime + lifeTime + fadeSpeed))
+			if (Time.time > startTime + lifeTime + fadeSpeed)
 			{
 				UnityEngine.Object.Destroy(gameObject);
 			}
@@ -144,7 +144,7 @@ public class Fountain : MonoBehaviour
 	{
 		if (!completeFlag)
 		{
-			if ((bool)(UnityEngine.Object)collider.rigidbody2D)
+			if (collider.rigidbody2D)
 			{
 				float upSpeed = 4f;
 				Vector2 velocity = collider.rigidbody2D.velocity;
@@ -156,7 +156,7 @@ public class Fountain : MonoBehaviour
 			Vector3 localScale = fountain.localScale;
 			localScale.y = y;
 			fountain.localScale = localScale;
-			if (!(fountain.localScale.y <= startScale.y))
+			if (fountain.localScale.y > startScale.y)
 			{
 				float maxY = startScale.y;
 				Vector3 clampedScale = fountain.localScale;

@@ -39,9 +39,9 @@ public class GarbageElement : MonoBehaviour {
         force.x = Mathf.Lerp(force.x, 0, Time.deltaTime*1.0f);
         force.y = Mathf.Lerp(force.y, 0, Time.deltaTime*1.4f);
       }
-      if (!(transform.position.x >= borderLeft)) force.x *= -0.3f;
-      if (!(transform.position.x <= borderRight) && !suckIn) force.x *= -0.3f;
-      if (!(transform.position.y >= borderBottom) && !suckIn) force.y *= -0.3f;
+      if (transform.position.x < borderLeft) force.x *= -0.3f;
+      if (transform.position.x > borderRight && !suckIn) force.x *= -0.3f;
+      if (transform.position.y < borderBottom && !suckIn) force.y *= -0.3f;
       torque = Mathf.Lerp(torque, 0, Time.deltaTime*0.3f);
       
       if (suckIn) {

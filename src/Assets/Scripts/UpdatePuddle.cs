@@ -16,18 +16,18 @@ public class UpdatePuddle : MonoBehaviour {
 	public virtual void LateUpdate () {
 		float alphaValue = Mathf.Lerp(1.0f, 0.0f, (Camera.main.orthographicSize - 2.5f) / cam.maxFov); 
 		Color color = spr.color;
-		alphaValue = (color.a=alphaValue);
+		color.a = alphaValue;
 		spr.color = color;
 	}
 	
 	public virtual void OnCollisionEnter2D (Collision2D coll)
 	{
-		if (!(Time.time <= UpdatePuddle.timer)) {
+		if (Time.time > UpdatePuddle.timer) {
 			Collider2D collider2D = coll.collider;
 			if (coll.collider.gameObject.name.Equals("Hammer")) {
 				collider2D = coll.collider.transform.parent.collider2D;
 			}
-			if (collider2D.rigidbody2D && !(Mathf.Abs(Vector2.Distance(Vector2.zero, collider2D.rigidbody2D.velocity)) <= 2.0f)) {
+			if (collider2D.rigidbody2D && Mathf.Abs(Vector2.Distance(Vector2.zero, collider2D.rigidbody2D.velocity)) > 2.0f) {
 				Splash(new Vector2(coll.contacts[0].point.x, coll.contacts[0].point.y), Mathf.Abs(Vector2.Distance(Vector2.zero, collider2D.rigidbody2D.velocity)));
 			}
 		}
@@ -40,7 +40,7 @@ public class UpdatePuddle : MonoBehaviour {
 		float x;
 		float alphaValue = Mathf.Lerp(0.1f, 0.6f, force / 10.0f);
 		Color color = ((SpriteRenderer) obj.GetComponent(typeof(SpriteRenderer))).color;
-		alphaValue = (color.a=alphaValue);
+		color.a = alphaValue;
 		((SpriteRenderer) obj.GetComponent(typeof(SpriteRenderer))).color = color;
 		x = Mathf.Lerp(0.3f, 1.5f, force / 10.0f);
 		obj.transform.localScale = new Vector3(x, x, 1);

@@ -16,16 +16,16 @@ public class UpdatePunch : MonoBehaviour {
 	private UpdateSndSource audioSrc;
 	
 	public virtual void Start () {
-		if ((transform.parent.gameObject.name == "RForearm")) {
+		if (transform.parent.gameObject.name == "RForearm") {
 			seqHammer = (UpdatePunch) GameObject.Find((((transform.parent.parent.gameObject.name) + "/LForearm") + "/Hammer")).GetComponent(typeof(UpdatePunch));
 		}
-		if ((transform.parent.gameObject.name == "LForearm")) {
+		if (transform.parent.gameObject.name == "LForearm") {
 			seqHammer = (UpdatePunch) GameObject.Find((((transform.parent.parent.gameObject.name) + "/RForearm") + "/Hammer")).GetComponent(typeof(UpdatePunch));
 		}
-		if ((transform.parent.gameObject.name == "RLeg")) {
+		if (transform.parent.gameObject.name == "RLeg") {
 			seqHammer = (UpdatePunch) GameObject.Find((((transform.parent.parent.gameObject.name) + "/LLeg") + "/Hammer")).GetComponent(typeof(UpdatePunch));
 		}
-		if ((transform.parent.gameObject.name == "LLeg")) {
+		if (transform.parent.gameObject.name == "LLeg") {
 			seqHammer = (UpdatePunch) GameObject.Find((((transform.parent.parent.gameObject.name) + "/RLeg") + "/Hammer")).GetComponent(typeof(UpdatePunch));
 		}
 		punchFlag = true;
@@ -37,11 +37,11 @@ public class UpdatePunch : MonoBehaviour {
 	
 	public virtual void FixedUpdate ()
 	{
-		if (!(Time.time - timer <= 0.5f)) {
+		if (Time.time - timer > 0.5f) {
 			punchFlag = true;
 			blockFlag = true;
 		}
-		if (!(Time.time <= punchEffectTimer)) {
+		if (Time.time > punchEffectTimer) {
 			punchFlagEffect = true;
 		}
 		deltaPos = new Vector2(transform.position.x, transform.position.y) - oldPos;
@@ -61,17 +61,17 @@ public class UpdatePunch : MonoBehaviour {
 			punchForce = deltaPos.normalized * 600;
 			colPunch = Mathf.Abs(Vector2.Distance(Vector2.zero, deltaPos)) * (0.0166f / Time.fixedDeltaTime);
 			colAngle = 0;
-			if ((coll.collider.transform.root.gameObject.name.Equals("Player1"))) {
+			if (coll.collider.transform.root.gameObject.name.Equals("Player1")) {
 				colAngle = 180.0f;
 			}
-			if ((coll.collider.transform.root.gameObject.name.Equals("Player2"))) {
+			if (coll.collider.transform.root.gameObject.name.Equals("Player2")) {
 				colAngle = 0;
 			}
 			Stickman colStickman = (Stickman) coll.transform.root.GetComponent(typeof(Stickman));
 			Stickman me = (Stickman) transform.root.GetComponent(typeof(Stickman));
 			colPunchScale = 1.0f;
 			power = 1.0f;
-			if ((me.type.Equals("Bot") || me.type.Equals("Boss"))) {
+			if (me.type.Equals("Bot") || me.type.Equals("Boss")) {
 			if (Globals.difficulty > 0) {
 				power = Globals.difficulty;
 if (me.type.Equals("Boss")) {
@@ -80,18 +80,18 @@ if (me.type.Equals("Boss")) {
 }
 			}
 			}
-			if ((bool)coll.transform.root.GetComponent(typeof(Stickman)) && ((Stickman) coll.transform.root.GetComponent(typeof(Stickman))).type.Equals("Boss")) {
+			if (coll.transform.root.GetComponent(typeof(Stickman)) && ((Stickman) coll.transform.root.GetComponent(typeof(Stickman))).type.Equals("Boss")) {
 				scriptFlag = true;
-				if ((coll.collider.gameObject.name.Equals("Window"))) {
+				if (coll.collider.gameObject.name.Equals("Window")) {
 					specialFlag = true;
 				}
 			}
 			if (colStickman && coll.gameObject.tag != "ColliderDisabled" && gameObject.tag != "ColliderDisabled" && punchFlag) {
-				print((("colStickman : ") + colStickman));
-				if ((!colStickman.type.Equals("Bot") || !me.type.Equals("Bot"))) {
-				if ((colStickman.state.Equals("Alive") && me.state.Equals("Alive"))) {
-					if ((coll.collider.gameObject.name.Equals("Hammer"))) {
-						print((("punchPower : ") + power));
+				print("colStickman : " + colStickman);
+				if (!colStickman.type.Equals("Bot") || !me.type.Equals("Bot")) {
+				if (colStickman.state.Equals("Alive") && me.state.Equals("Alive")) {
+					if (coll.collider.gameObject.name.Equals("Hammer")) {
+						print("punchPower : " + power);
 						Effects.PlaySound(effects.block[0], new Vector2(coll.contacts[0].point.x, coll.contacts[0].point.y), 0, UnityEngine.Random.Range(0.8f, 1.2f), 1.0f);
 						if (Globals.levelNum == 7) {
 							Effects.PlaySound(effects.underwaterBubblesSnd[UnityEngine.Random.Range(0, 3)], new Vector2(coll.contacts[0].point.x, coll.contacts[0].point.y), 0, UnityEngine.Random.Range(0.8f, 1.2f), 0.6f);
@@ -103,22 +103,22 @@ if (me.type.Equals("Boss")) {
 						transform.parent.rigidbody2D.AddForceAtPosition(-punchForce * 6.0f, coll.contacts[0].point);
 						Effects.CreateSticker(effects.stickerBlockSpr, new Vector2(coll.contacts[0].point.x, coll.contacts[0].point.y), 1, Vector2.Angle(Vector2.right, new Vector2(transform.position.x, transform.position.y) - new Vector2(coll.contacts[0].point.x, coll.contacts[0].point.y)));
 					} else {
-						if (!(colPunch <= 0)) {
-							if (!(colPunch <= 0) && !(colPunch > 0.15f) && !scriptFlag) {
+						if (colPunch > 0) {
+							if (colPunch > 0 && colPunch <= 0.15f && !scriptFlag) {
 								Effects.PlaySound(effects.weakKick[0], new Vector2(coll.contacts[0].point.x, coll.contacts[0].point.y), 0, UnityEngine.Random.Range(0.8f, 1.2f), 1.0f);
 								((Stickman) coll.transform.root.GetComponent(typeof(Stickman))).life = ((Stickman) coll.transform.root.GetComponent(typeof(Stickman))).life - 0.02f * power;
 								if (Globals.levelNum == 7) {
 									Effects.PlaySound(effects.underwaterBubblesSnd[UnityEngine.Random.Range(0, 3)], new Vector2(coll.contacts[0].point.x, coll.contacts[0].point.y), 0, UnityEngine.Random.Range(0.8f, 1.2f), 0.4f);
 								}
 							}
-							if (!(colPunch <= 0.15f) && !(colPunch > 0.25f) && !scriptFlag) {
+							if (colPunch > 0.15f && colPunch <= 0.25f && !scriptFlag) {
 								Effects.PlaySound(effects.weakKick[1], new Vector2(coll.contacts[0].point.x, coll.contacts[0].point.y), 0, UnityEngine.Random.Range(0.8f, 1.2f), 1.0f);
 								((Stickman) coll.transform.root.GetComponent(typeof(Stickman))).life = ((Stickman) coll.transform.root.GetComponent(typeof(Stickman))).life - 0.04f * power;
 								if (Globals.levelNum == 7) {
 									Effects.PlaySound(effects.underwaterBubblesSnd[UnityEngine.Random.Range(0, 3)], new Vector2(coll.contacts[0].point.x, coll.contacts[0].point.y), 0, UnityEngine.Random.Range(0.8f, 1.2f), 0.7f);
 								}
 							}
-							if (!(colPunch <= 0.25f)) {
+							if (colPunch > 0.25f) {
 								if (specialFlag) {
 									((BossCabin) coll.collider.GetComponent(typeof(BossCabin))).Crack();
 									crashBgAngle = UnityEngine.Random.Range(-25.0f, 25.0f);
@@ -126,7 +126,7 @@ if (me.type.Equals("Boss")) {
 									Effects.CreateSticker(effects.stickerCrash, new Vector2(coll.contacts[0].point.x, coll.contacts[0].point.y), 0, crashBgAngle + UnityEngine.Random.Range(-5.0f, 5.0f) + colAngle);
 								}
 							}
-							if (!(colPunch <= 0.25f)) {
+							if (colPunch > 0.25f) {
 								if (!scriptFlag) {
 									((Stickman) coll.transform.root.GetComponent(typeof(Stickman))).life = ((Stickman) coll.transform.root.GetComponent(typeof(Stickman))).life - 0.08f * power;
 									crashBgAngle = UnityEngine.Random.Range(-25.0f, 25.0f);
@@ -143,7 +143,7 @@ if (me.type.Equals("Boss")) {
 									print("CRASH   " + "deltaPos: " + deltaPos + "   Ударил: " + transform.root.gameObject.name + "    Конечность:  " + transform.parent.gameObject.name);
 								}
 							} else {
-								if ((coll.collider.gameObject.name.Equals("Head"))) {
+								if (coll.collider.gameObject.name.Equals("Head")) {
 									Effects.CreateSticker(effects.stickerHead, new Vector2(coll.contacts[0].point.x, coll.contacts[0].point.y), 1, UnityEngine.Random.Range(-25.0f, 25.0f) + colAngle);
 								}
 							}
@@ -165,88 +165,88 @@ if (me.type.Equals("Boss")) {
 			}
 			MaterialType materialType;
 			float punchK;
-			if ((bool)coll.gameObject.GetComponent("MaterialType")) {
+			if (coll.gameObject.GetComponent("MaterialType")) {
 				materialType = (MaterialType) coll.gameObject.GetComponent("MaterialType");
-				if ((materialType.type == 1)) {
-					punchK = Vector2.Distance((Vector2)Vector3.zero, deltaPos) * 2.0f;
+				if (materialType.type == 1) {
+					punchK = Vector2.Distance(Vector2.zero, deltaPos) * 2.0f;
 					punchK *= 0.0166f / Time.fixedDeltaTime;
-					if (!(punchK <= 1.0f)) {
+					if (punchK > 1.0f) {
 						punchK = 1.0f;
 					}
-					if (!(punchK <= 0.25f)) {
+					if (punchK > 0.25f) {
 						Effects.CreateDust(effects.woodDustSpr, new Color(110, 99, 92), new Vector2(coll.contacts[0].point.x, coll.contacts[0].point.y), punchK);
 						Effects.PlaySound(effects.woodImpact[UnityEngine.Random.Range(0, 3)], new Vector2(coll.contacts[0].point.x, coll.contacts[0].point.y), 0, UnityEngine.Random.Range(0.8f, 1.2f), punchK * Globals.loudSound);
 					}
 				}
-				if ((materialType.type == 2)) {
-					punchK = Vector2.Distance((Vector2)Vector3.zero, deltaPos) * 3.0f;
+				if (materialType.type == 2) {
+					punchK = Vector2.Distance(Vector2.zero, deltaPos) * 3.0f;
 					punchK *= 0.0166f / Time.fixedDeltaTime;
-					if (!(punchK <= 1.0f)) {
+					if (punchK > 1.0f) {
 						punchK = 1.0f;
 					}
-					if (!(punchK <= 0.15f)) {
+					if (punchK > 0.15f) {
 						Effects.PlaySound(effects.plasticImpact[UnityEngine.Random.Range(0, 3)], new Vector2(coll.contacts[0].point.x, coll.contacts[0].point.y), 0, UnityEngine.Random.Range(0.8f, 1.2f), punchK * Globals.loudSound);
 					}
 				}
-				if ((materialType.type == 3)) {
-					punchK = Vector2.Distance((Vector2)Vector3.zero, deltaPos) * 3.0f;
+				if (materialType.type == 3) {
+					punchK = Vector2.Distance(Vector2.zero, deltaPos) * 3.0f;
 					punchK *= 0.0166f / Time.fixedDeltaTime;
-					if (!(punchK <= 1.0f)) {
+					if (punchK > 1.0f) {
 						punchK = 1.0f;
 					}
-					if (!(punchK <= 0.05f)) {
+					if (punchK > 0.05f) {
 						Effects.PlaySound(effects.metalImpact[UnityEngine.Random.Range(0, 3)], new Vector2(coll.contacts[0].point.x, coll.contacts[0].point.y), 0, UnityEngine.Random.Range(0.8f, 1.2f), punchK * Globals.loudSound);
 					}
 				}
-				if ((materialType.type == 4)) {
-					punchK = Vector2.Distance((Vector2)Vector3.zero, deltaPos) * 4.0f;
+				if (materialType.type == 4) {
+					punchK = Vector2.Distance(Vector2.zero, deltaPos) * 4.0f;
 					punchK *= 0.0166f / Time.fixedDeltaTime;
-					if (!(punchK <= 1.0f)) {
+					if (punchK > 1.0f) {
 						punchK = 1.0f;
 					}
-					if (!(punchK <= 0.25f)) {
+					if (punchK > 0.25f) {
 						Effects.CreateDust(effects.concreteDustSpr, new Color(255, 255, 255), new Vector2(coll.contacts[0].point.x, coll.contacts[0].point.y), punchK);
 						Effects.PlaySound(effects.concreteImpact[UnityEngine.Random.Range(0, 3)], new Vector2(coll.contacts[0].point.x, coll.contacts[0].point.y), 0, UnityEngine.Random.Range(0.8f, 1.2f), punchK * Globals.loudSound);
 					}
 				}
-				if ((materialType.type == 5)) {
-					punchK = Vector2.Distance((Vector2)Vector3.zero, deltaPos) * 4.0f;
+				if (materialType.type == 5) {
+					punchK = Vector2.Distance(Vector2.zero, deltaPos) * 4.0f;
 					punchK *= 0.0166f / Time.fixedDeltaTime;
-					if (!(punchK <= 1.0f)) {
+					if (punchK > 1.0f) {
 						punchK = 1.0f;
 					}
-					if (!(punchK <= 0.25f)) {
+					if (punchK > 0.25f) {
 						Effects.PlaySound(effects.concreteImpact[UnityEngine.Random.Range(0, 3)], new Vector2(coll.contacts[0].point.x, coll.contacts[0].point.y), 0, UnityEngine.Random.Range(0.8f, 1.2f), punchK * Globals.loudSound);
 						Effects.PlaySound(effects.underwaterBubblesSnd[UnityEngine.Random.Range(0, 3)], new Vector2(coll.contacts[0].point.x, coll.contacts[0].point.y), 0, UnityEngine.Random.Range(0.8f, 1.2f), punchK * Globals.loudSound);
 					}
 				}
-				if ((materialType.type == 6)) {
-					punchK = Vector2.Distance((Vector2)Vector3.zero, deltaPos) * 4.0f;
+				if (materialType.type == 6) {
+					punchK = Vector2.Distance(Vector2.zero, deltaPos) * 4.0f;
 					punchK *= 0.0166f / Time.fixedDeltaTime;
-					if (!(punchK <= 1.0f)) {
+					if (punchK > 1.0f) {
 						punchK = 1.0f;
 					}
-					if (!(punchK <= 0.25f)) {
+					if (punchK > 0.25f) {
 						Effects.PlaySound(effects.grassImpact[UnityEngine.Random.Range(0, 3)], new Vector2(coll.contacts[0].point.x, coll.contacts[0].point.y), 0, UnityEngine.Random.Range(0.8f, 1.2f), punchK * Globals.loudSound);
 					}
 				}
-				if ((materialType.type == 8)) {
-					punchK = Vector2.Distance((Vector2)Vector3.zero, deltaPos) * 4.0f;
+				if (materialType.type == 8) {
+					punchK = Vector2.Distance(Vector2.zero, deltaPos) * 4.0f;
 					punchK *= 0.0166f / Time.fixedDeltaTime;
-					if (!(punchK <= 1.0f)) {
+					if (punchK > 1.0f) {
 						punchK = 1.0f;
 					}
-					if (!(punchK <= 0.25f)) {
+					if (punchK > 0.25f) {
 						Effects.PlaySound(effects.metalHardImpact[UnityEngine.Random.Range(0, 2)], new Vector2(coll.contacts[0].point.x, coll.contacts[0].point.y), 0, UnityEngine.Random.Range(0.8f, 1.2f), punchK * Globals.loudSound);
 					}
 				}
-				if ((materialType.type == 9)) {
-					punchK = Vector2.Distance((Vector2)Vector3.zero, deltaPos) * 4.0f;
+				if (materialType.type == 9) {
+					punchK = Vector2.Distance(Vector2.zero, deltaPos) * 4.0f;
 					punchK *= 0.0166f / Time.fixedDeltaTime;
-					if (!(punchK <= 1.0f)) {
+					if (punchK > 1.0f) {
 						punchK = 1.0f;
 					}
-					if (!(punchK <= 0.25f)) {
+					if (punchK > 0.25f) {
 						Effects.PlaySound(effects.dirtImpactSnd[UnityEngine.Random.Range(0, 2)], new Vector2(coll.contacts[0].point.x, coll.contacts[0].point.y), 0, UnityEngine.Random.Range(0.8f, 1.2f), punchK * Globals.loudSound);
 					}
 				}

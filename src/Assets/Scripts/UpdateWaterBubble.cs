@@ -14,13 +14,13 @@ public class UpdateWaterBubble : MonoBehaviour {
 	public virtual void Update ()
 	{
 		transform.Translate(Mathf.Sin(Time.time * speed) / 100, speed * Time.deltaTime, 0);
-		if (!(lifeTime - Time.time >= 0.5f)) {
+		if (lifeTime - Time.time < 0.5f) {
 			float alphaValue = Mathf.Lerp(0, 1.0f, (lifeTime - Time.time) * 2);
 			Color color = ((SpriteRenderer) GetComponent(typeof(SpriteRenderer))).color;
-			alphaValue = (color.a=alphaValue);
+			color.a = alphaValue;
 			((SpriteRenderer) GetComponent(typeof(SpriteRenderer))).color = color;
 		}
-		if (!(Time.time <= lifeTime)) {
+		if (Time.time > lifeTime) {
 			Destroy(gameObject);
 		}
 	}
