@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityScript.Lang;
 
 [System.Serializable]
 public class GameMenu : MonoBehaviour
@@ -325,7 +324,7 @@ public class GameMenu : MonoBehaviour
             GUI.color = shadeColor;
             GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), Globals.data.texLayout, ScaleMode.StretchToFill);
             var hpPlayer = 0f;
-            var hpEnemep = 0f;
+            var hpEnemies = 0f;
             foreach (var stickman in Stickman.collection)
             {
                 if (stickman.type.Equals("Player"))
@@ -334,11 +333,11 @@ public class GameMenu : MonoBehaviour
                 }
                 if (stickman.type.Equals("Bot"))
                 {
-                    hpEnemep += stickman.life;
+                    hpEnemies += stickman.life;
                 }
             }
             var texMessage = Globals.data.texYouLose;
-            if (hpEnemep <= 0)
+            if (hpEnemies <= 0)
             {
                 texMessage = Globals.data.texYouWin;
             }

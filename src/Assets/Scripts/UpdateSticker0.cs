@@ -11,7 +11,7 @@ public class UpdateSticker0 : MonoBehaviour {
 	private float onScreenTime;
 	private float fadeOutTime;
 	private SpriteRenderer sr;
-	private bool flag;
+	private bool fadeOutFlag;
 	
 	public virtual void Start () {
 		timer = Time.time;
@@ -22,26 +22,24 @@ public class UpdateSticker0 : MonoBehaviour {
 		onScreenTime = 0.5f;
 		fadeOutTime = 0.4f;
 		sr = (SpriteRenderer) GetComponent(typeof(SpriteRenderer));
-		flag = false;
+		fadeOutFlag = false;
 	}
 	
 	public virtual void Update ()
 	{
-		float val;
-		float alphaValue = Mathf.Lerp(startScale, scale, (Time.time - timer) / fadeInTime);
-		val = Mathf.Lerp(0, 1.0f, (Time.time - timer) / fadeInTime);
-		if (!(Time.time - timer <= fadeInTime + onScreenTime)) {
-			flag = true;
+		float scaleValue = Mathf.Lerp(startScale, scale, (Time.time - timer) / fadeInTime);
+		float alphaValue = Mathf.Lerp(0, 1.0f, (Time.time - timer) / fadeInTime);
+		if (Time.time - timer > fadeInTime + onScreenTime) {
+			fadeOutFlag = true;
 		}
-		if (flag) {
-			val = Mathf.Lerp(1.0f, 0, (Time.time - timer - (fadeInTime + onScreenTime)) / fadeOutTime);
+		if (fadeOutFlag) {
+			alphaValue = Mathf.Lerp(1.0f, 0, (Time.time - timer - (fadeInTime + onScreenTime)) / fadeOutTime);
 		}
-		transform.localScale = new Vector2(alphaValue, alphaValue);
-		alphaValue = val;
+		transform.localScale = new Vector2(scaleValue, scaleValue);
 		Color color = sr.color;
-		alphaValue = (color.a=alphaValue);
+		color.a = alphaValue;
 		sr.color = color;
-		if (!(Time.time - timer <= fadeInTime + onScreenTime + fadeOutTime)) {
+		if (Time.time - timer > fadeInTime + onScreenTime + fadeOutTime) {
 			Destroy(gameObject);
 		}
 	}

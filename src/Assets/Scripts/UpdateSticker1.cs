@@ -19,14 +19,13 @@ public class UpdateSticker1 : MonoBehaviour {
 	
 	public virtual void Update ()
 	{
-		float alphaValue = Mathf.Lerp(startScale, endScale, (Time.time - timer) / fadeOutTime);
-		float val = Mathf.Lerp(1.0f, 0, (Time.time - timer) / fadeOutTime);
-		transform.localScale = new Vector2(alphaValue, alphaValue);
-		alphaValue = val;
+		float scaleValue = Mathf.Lerp(startScale, endScale, (Time.time - timer) / fadeOutTime);
+		float alphaValue = Mathf.Lerp(1.0f, 0, (Time.time - timer) / fadeOutTime);
+		transform.localScale = new Vector2(scaleValue, scaleValue);
 		Color color = sr.color;
-		alphaValue = (color.a=alphaValue);
+		color.a = alphaValue;
 		sr.color = color;
-		if (!(Time.time - timer <= fadeOutTime)) {
+		if (Time.time - timer > fadeOutTime) {
 			Destroy(gameObject);
 		}
 	}

@@ -23,18 +23,16 @@ public class UpdateSticker2 : MonoBehaviour {
 	
 	public virtual void Update ()
 	{
-		float val;
-		float alphaValue = Mathf.Lerp(startScale, endScale, (Time.time - timer) / fadeInTime);
-		val = Mathf.Lerp(0, 1.0f, (Time.time - timer) / fadeInTime);
-		if (!((Time.time - timer) / fadeInTime <= 1.0f + onScreenTime)) {
-			val = Mathf.Lerp(1.0f, 0, (Time.time - timer) / fadeOutTime - (1.0f + onScreenTime));
+		float scaleValue = Mathf.Lerp(startScale, endScale, (Time.time - timer) / fadeInTime);
+		float alphaValue = Mathf.Lerp(0, 1.0f, (Time.time - timer) / fadeInTime);
+		if ((Time.time - timer) / fadeInTime > 1.0f + onScreenTime) {
+			alphaValue = Mathf.Lerp(1.0f, 0, (Time.time - timer) / fadeOutTime - (1.0f + onScreenTime));
 		}
-		transform.localScale = new Vector2(alphaValue, alphaValue);
-		alphaValue = val;
+		transform.localScale = new Vector2(scaleValue, scaleValue);
 		Color color = sr.color;
-		alphaValue = (color.a=alphaValue);
+		color.a = alphaValue;
 		sr.color = color;
-		if (!(Time.time - timer <= fadeInTime + fadeOutTime + onScreenTime)) {
+		if (Time.time - timer > fadeInTime + fadeOutTime + onScreenTime) {
 			Destroy(gameObject);
 		}
 	}

@@ -1,5 +1,4 @@
 using System;
-using UnityScript.Lang;
 
 [Serializable]
 public class Wormhole : UnityEngine.MonoBehaviour
@@ -62,7 +61,7 @@ public class Wormhole : UnityEngine.MonoBehaviour
 		}
 
 		if (waitFlag) {
-			if ((UnityEngine.Time.time - waitTime > 0)) {
+			if (UnityEngine.Time.time - waitTime > 0) {
 				endFlag = true;
 				waitFlag = false;
 				endTime = UnityEngine.Time.time;
@@ -71,18 +70,16 @@ public class Wormhole : UnityEngine.MonoBehaviour
 
 		if (endFlag) {
 			transform.localScale = UnityEngine.Vector2.Lerp (new UnityEngine.Vector2 (maxSize, maxSize), UnityEngine.Vector2.zero, (UnityEngine.Time.time - endTime) / fadeTime);
-			var al = UnityEngine.Mathf.Lerp (1f, 0, (UnityEngine.Time.time - endTime) / fadeTime);
-			var vec = wormholeSprite0.color;
-			vec.a = al;
-			wormholeSprite0.color = vec;
-			var al2 = UnityEngine.Mathf.Lerp (1f, 0, (UnityEngine.Time.time - endTime) / fadeTime);
-			var vec2 = wormholeSprite1.color;
-			vec2.a = al2;
-			wormholeSprite1.color = vec2;
-			var al3 = UnityEngine.Mathf.Lerp (1f, 0, (UnityEngine.Time.time - endTime) / fadeTime);
-			var vec3 = wormholeSprite2.color;
-			vec3.a = al3;
-			wormholeSprite2.color = vec3;
+			var alpha = UnityEngine.Mathf.Lerp (1f, 0, (UnityEngine.Time.time - endTime) / fadeTime);
+			var color = wormholeSprite0.color;
+			color.a = alpha;
+			wormholeSprite0.color = color;
+			var color1 = wormholeSprite1.color;
+			color1.a = alpha;
+			wormholeSprite1.color = color1;
+			var color2 = wormholeSprite2.color;
+			color2.a = alpha;
+			wormholeSprite2.color = color2;
 			audio.volume = UnityEngine.Mathf.Lerp (1f, 0, (UnityEngine.Time.time - endTime) / fadeTime);
 			if ((UnityEngine.Time.time - endTime) / fadeTime > 1f) {
 				UnityEngine.Object.Destroy (gameObject);
