@@ -13,7 +13,7 @@ public class StoryController : MonoBehaviour
 	public Transform			levelColliders;
 	public Transform			bossLevelColliders;
 	
-	public GameObject           level_3_01Front; // #16 Story Controller Level 17
+	public GameObject           level_3_01Front;
 	public UFOTeleport          ufoTeleport;
 	
 	public AudioSource[]		ambientSound;
@@ -182,7 +182,7 @@ public class StoryController : MonoBehaviour
 			}
 			
 			
-			if(progress > 24) // #16 Story Controller Level 24 - 25
+			if(progress > 24)
 			{
 				ufoTeleport.teleportFlag = true;
 				
@@ -203,10 +203,9 @@ public class StoryController : MonoBehaviour
 	//Update() --------------------------------------------------- Story Level Controller
 	public virtual void Update()
 	{
-		// #16 Contoller Fix 666
 		if( Globals.gameMode == 3 )
 		{
-			if( (((Stickman)player1.GetComponent(typeof(Stickman))).life <= 0 || ((Stickman)player1.GetComponent(typeof(Stickman))).center.position.x > 251) && !(GameOver)GetComponent(typeof(GameOver)) && !playerGameOverFlag ) // #16 Controller Fix 666
+			if( (player1.life <= 0 || player1.center.position.x > 251) && !(GameOver)GetComponent(typeof(GameOver)) && !playerGameOverFlag )
 			{
 				playerGameOverFlag = true;
 				
@@ -214,16 +213,16 @@ public class StoryController : MonoBehaviour
 				
 				gameOverMenuTimer = Time.realtimeSinceStartup;
 
-				if(bossBot) Destroy((AI)bossBot.GetComponent(typeof(AI)));  // #16 Controller Fix 666  -- boto AI turi buti isjungtas
+				if(bossBot) Destroy((AI)bossBot.GetComponent(typeof(AI)));  // boto AI turi buti isjungtas
 
-				if(((Stickman)player1.GetComponent(typeof(Stickman))).center.position.x > 251) StartCoroutine(garbageEmitter.Delete()); 
+				if(player1.center.position.x > 251) StartCoroutine(garbageEmitter.Delete()); 
 
 			
 			}
 			
-			if(((Stickman)player1.GetComponent(typeof(Stickman))).center.position.x > 252 && GetComponent(typeof(GameOver))) ambientSound[4].volume =  Mathf.Lerp(1, 0, (Time.realtimeSinceStartup - gameOverMenuTimer)); //#16 Controller Fix
+			if(player1.center.position.x > 252 && GetComponent(typeof(GameOver))) ambientSound[4].volume =  Mathf.Lerp(1, 0, (Time.realtimeSinceStartup - gameOverMenuTimer));
 			
-			if( Globals.gameOver && !canvas.activeSelf && Time.realtimeSinceStartup > gameOverMenuTimer+2 ) // #16 Controller Fix 666
+			if( Globals.gameOver && !canvas.activeSelf && Time.realtimeSinceStartup > gameOverMenuTimer+2 )
 			{
 				canvas.SetActive(true);
 				eventSystem.SetActive(true);
@@ -295,7 +294,7 @@ public class StoryController : MonoBehaviour
 
 			foreach(Stickman man in Stickman.collection)
 			{
-				if(man.type.Equals("Player")) // #16 Story Controller Fix
+				if(man.type.Equals("Player"))
 				{
 					 if(man.state.Equals("Dead")) {
 						 isPlayerDead = true;
@@ -318,7 +317,7 @@ public class StoryController : MonoBehaviour
 			{
 				progress++;
 				
-				Sys.SaveInt("StoryLevel",progress); // #16 Story Controller Load4
+				Sys.SaveInt("StoryLevel",progress);
 				
 				cam.prevPoint		= new Vector2( (progress-1)*Globals.levelWidth,0 );
 				cam.nextPoint		= new Vector2( (progress  )*Globals.levelWidth,0 );
@@ -326,7 +325,7 @@ public class StoryController : MonoBehaviour
 				cam.gameReady		= false;
 				cam.camReady		= false;
 				
-				if(((Stickman)player1.GetComponent(typeof(Stickman))).life < 1) CreateMedKit(medPos);
+				if(player1.life < 1) CreateMedKit(medPos);
 				
 				print("progressTEST");
 			}
@@ -421,7 +420,7 @@ public class StoryController : MonoBehaviour
 						bossBot = CreateBoss(progress);
 						Globals.maxOrthoSize = 20;
 
-						SetPositionX(frame_Rt_Bottom.transform, 242.036f); // #16 Story Controller Level 34 - M14
+						SetPositionX(frame_Rt_Bottom.transform, 242.036f);
 						bossCollider1.SetActive(true);
 						print("Boss Created");
 					}
@@ -439,7 +438,7 @@ public class StoryController : MonoBehaviour
 		}
 	}
 
-	//CheckPositions() ------------------------------------- // #16 Story Controller Level 34 - M14
+	//CheckPositions() ------------------------------------- Story Level Controller
 	public virtual void CheckPositions()
 	{
 
@@ -553,7 +552,7 @@ public class StoryController : MonoBehaviour
 	
 	public virtual void CreateMedKit(Vector2 pos)
 	{
-		GameObject clone  = (GameObject) GameObject.Instantiate(Globals.data.medkit, new Vector3(pos.x,pos.y,0), Quaternion.identity );
+		GameObject.Instantiate(Globals.data.medkit, new Vector3(pos.x,pos.y,0), Quaternion.identity );
 	}
 	
 	public virtual Stickman CreateBoss(int progressId)
