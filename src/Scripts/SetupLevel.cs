@@ -156,7 +156,7 @@ public class SetupLevel : MonoBehaviour {
 		_stickman.center = GameObject.Find(stickman.name + "/Center").transform;
 		_stickman.root = _stickman.head.transform.root;
 		_stickman.type = "Player";
-		return stickman as GameObject;
+		return stickman;
 	}
 	
 	
