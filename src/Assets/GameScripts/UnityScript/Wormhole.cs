@@ -71,9 +71,9 @@ public class Wormhole : UnityEngine.MonoBehaviour
 		if (endFlag) {
 			transform.localScale = UnityEngine.Vector2.Lerp (new UnityEngine.Vector2 (maxSize, maxSize), UnityEngine.Vector2.zero, (UnityEngine.Time.time - endTime) / fadeTime);
 			var alpha = UnityEngine.Mathf.Lerp (1f, 0, (UnityEngine.Time.time - endTime) / fadeTime);
-			var color = wormholeSprite0.color;
-			color.a = alpha;
-			wormholeSprite0.color = color;
+			var color0 = wormholeSprite0.color;
+			color0.a = alpha;
+			wormholeSprite0.color = color0;
 			var color1 = wormholeSprite1.color;
 			color1.a = alpha;
 			wormholeSprite1.color = color1;
